@@ -1,0 +1,7 @@
+namespace Gtk {
+
+	using System;
+
+	public delegate void EnterHandler(object o, EnterArgs args);
+
+}

@@ -1,0 +1,7 @@
+namespace Gtk {
+
+	using System;
+
+	public delegate void InsertAtCursorHandler(object o, InsertAtCursorArgs args);
+
+}

@@ -1,0 +1,70 @@
+namespace Gtk {
+	using System;
+	using System.Collections.Generic;
+	using System.Runtime.InteropServices;
+
+	/// <summary>
+	/// The base of all widgets: the members the library's files and their jobs call.
+	/// </summary>
+	public class Widget : GLib.Object {
+
+		public Widget (IntPtr raw) : base (raw) {}
+
+		protected Widget () : base (IntPtr.Zero)
+		{
+			CreateNativeObject (new string [0], new GLib.Value [0]);
+		}
+
+		public static new GLib.GType GType {
+			get {
+				return new GLib.GType (gtk_widget_get_type ());
+			}
+		}
+
+		static GLib.AbiStruct _class_abi = null;
+		/// <summary>
+		/// GtkWidgetClass as one block of the size the type system reports, so that a subclass's
+		/// fields start where the native compiler put them.
+		/// </summary>
+		public static new GLib.AbiStruct class_abi {
+			get {
+				if (_class_abi == null)
+					_class_abi = TypeSized (GType, true);
+				return _class_abi;
+			}
+		}
+
+		static GLib.AbiStruct _abi_info = null;
+		public static new GLib.AbiStruct abi_info {
+			get {
+				if (_abi_info == null)
+					_abi_info = TypeSized (GType, false);
+				return _abi_info;
+			}
+		}
+
+		[StructLayout (LayoutKind.Sequential)]
+		struct GTypeQuery {
+			public IntPtr type;
+			public IntPtr type_name;
+			public uint class_size;
+			public uint instance_size;
+		}
+
+		internal static GLib.AbiStruct TypeSized (GLib.GType gtype, bool klass)
+		{
+			g_type_query (gtype.Val, out GTypeQuery query);
+			uint size = klass ? query.class_size : query.instance_size;
+			return new GLib.AbiStruct (new List<GLib.AbiField> {
+				new GLib.AbiField (klass ? "parent_class" : "parent_instance", 0, size, null, null, IntPtr.Size, 0)
+			});
+		}
+
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_type();
+		static d_gtk_widget_get_type gtk_widget_get_type = FuncLoader.LoadFunction<d_gtk_widget_get_type>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_type"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_g_type_query(IntPtr type, out GTypeQuery query);
+		static d_g_type_query g_type_query = FuncLoader.LoadFunction<d_g_type_query>(FuncLoader.GetProcAddress(GLibrary.Load(Library.GObject), "g_type_query"));
+	}
+}
