@@ -15,6 +15,18 @@ namespace Gtk {
 			CreateNativeObject (new string [0], new GLib.Value [0]);
 		}
 
+		public int Width {
+			get {
+				return gtk_widget_get_width (Handle);
+			}
+		}
+
+		public int Height {
+			get {
+				return gtk_widget_get_height (Handle);
+			}
+		}
+
 		public static new GLib.GType GType {
 			get {
 				return new GLib.GType (gtk_widget_get_type ());
@@ -60,6 +72,12 @@ namespace Gtk {
 			});
 		}
 
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate int d_gtk_widget_get_width(IntPtr raw);
+		static d_gtk_widget_get_width gtk_widget_get_width = FuncLoader.LoadFunction<d_gtk_widget_get_width>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_width"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate int d_gtk_widget_get_height(IntPtr raw);
+		static d_gtk_widget_get_height gtk_widget_get_height = FuncLoader.LoadFunction<d_gtk_widget_get_height>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_height"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate IntPtr d_gtk_widget_get_type();
 		static d_gtk_widget_get_type gtk_widget_get_type = FuncLoader.LoadFunction<d_gtk_widget_get_type>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_type"));
