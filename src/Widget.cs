@@ -27,6 +27,42 @@ namespace Gtk {
 			}
 		}
 
+		/// <summary>Attaches controller to the widget, which then owns it.</summary>
+		public void AddController (Gtk.EventController controller)
+		{
+			gtk_widget_add_controller (Handle, controller == null ? IntPtr.Zero : controller.OwnedHandle);
+		}
+
+		public bool GrabFocus ()
+		{
+			return gtk_widget_grab_focus (Handle);
+		}
+
+		/// <summary>
+		/// Installs an action on the class of widget_type (a managed subclass, before its first
+		/// instance is made), which runs activate when it is activated on an instance.
+		/// </summary>
+		public static void InstallAction (GLib.GType widget_type, string action_name, string parameter_type, Gtk.WidgetActionActivateFunc activate)
+		{
+			var activate_wrapper = new GtkSharp.WidgetActionActivateFuncWrapper (activate);
+			// The class keeps the callback for the life of the process.
+			GCHandle.Alloc (activate_wrapper);
+			IntPtr native_action_name = GLib.Marshaller.StringToPtrGStrdup (action_name);
+			IntPtr native_parameter_type = GLib.Marshaller.StringToPtrGStrdup (parameter_type);
+			gtk_widget_class_install_action (widget_type.GetClassPtr (), native_action_name, native_parameter_type, activate_wrapper.NativeDelegate);
+			GLib.Marshaller.Free (native_action_name);
+			GLib.Marshaller.Free (native_parameter_type);
+		}
+
+		/// <summary>Activates the action named name (e.g. "text.clear") on the widget or its ancestors.</summary>
+		public bool ActivateAction (string name, GLib.Variant args)
+		{
+			IntPtr native_name = GLib.Marshaller.StringToPtrGStrdup (name);
+			bool ret = gtk_widget_activate_action_variant (Handle, native_name, args == null ? IntPtr.Zero : args.Handle);
+			GLib.Marshaller.Free (native_name);
+			return ret;
+		}
+
 		public static new GLib.GType GType {
 			get {
 				return new GLib.GType (gtk_widget_get_type ());
@@ -78,6 +114,18 @@ namespace Gtk {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate int d_gtk_widget_get_height(IntPtr raw);
 		static d_gtk_widget_get_height gtk_widget_get_height = FuncLoader.LoadFunction<d_gtk_widget_get_height>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_height"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_add_controller(IntPtr raw, IntPtr controller);
+		static d_gtk_widget_add_controller gtk_widget_add_controller = FuncLoader.LoadFunction<d_gtk_widget_add_controller>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_add_controller"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate bool d_gtk_widget_grab_focus(IntPtr raw);
+		static d_gtk_widget_grab_focus gtk_widget_grab_focus = FuncLoader.LoadFunction<d_gtk_widget_grab_focus>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_grab_focus"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_class_install_action(IntPtr widget_class, IntPtr action_name, IntPtr parameter_type, GtkSharp.WidgetActionActivateFuncNative activate);
+		static d_gtk_widget_class_install_action gtk_widget_class_install_action = FuncLoader.LoadFunction<d_gtk_widget_class_install_action>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_class_install_action"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate bool d_gtk_widget_activate_action_variant(IntPtr raw, IntPtr name, IntPtr args);
+		static d_gtk_widget_activate_action_variant gtk_widget_activate_action_variant = FuncLoader.LoadFunction<d_gtk_widget_activate_action_variant>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_activate_action_variant"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate IntPtr d_gtk_widget_get_type();
 		static d_gtk_widget_get_type gtk_widget_get_type = FuncLoader.LoadFunction<d_gtk_widget_get_type>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_type"));
