@@ -188,7 +188,7 @@ namespace GLib {
 		/// The native type of a managed type: the wrapper's own GType, or for a managed subclass
 		/// the type registered for it on first use.
 		/// </summary>
-		internal static GType LookupGType (Type type)
+		public static GType LookupGType (Type type)
 		{
 			lock (gtypes) {
 				if (gtypes.TryGetValue (type, out GType known))
