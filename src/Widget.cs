@@ -6,7 +6,7 @@ namespace Gtk {
 	/// <summary>
 	/// The base of all widgets: the members the library's files and their jobs call.
 	/// </summary>
-	public class Widget : GLib.Object {
+	public class Widget : GLib.Object, Gtk.IAccessible {
 
 		public Widget (IntPtr raw) : base (raw) {}
 
@@ -25,6 +25,110 @@ namespace Gtk {
 			get {
 				return gtk_widget_get_height (Handle);
 			}
+		}
+
+		/// <summary>
+		/// Adds label to the widgets that label this one; GTK reports it as the widget's
+		/// labelled-by relation.
+		/// </summary>
+		public void AddMnemonicLabel (Gtk.Widget label)
+		{
+			gtk_widget_add_mnemonic_label (Handle, label == null ? IntPtr.Zero : label.Handle);
+		}
+
+		/// <summary>
+		/// The role read by assistive technologies; it can be set until the widget's accessible
+		/// context is realized.
+		/// </summary>
+		[GLib.Property ("accessible-role")]
+		public Gtk.AccessibleRole AccessibleRole {
+			get {
+				return (Gtk.AccessibleRole) gtk_accessible_get_accessible_role (Handle);
+			}
+			set {
+				GLib.Value val = new GLib.Value (value);
+				SetProperty ("accessible-role", val);
+				val.Dispose ();
+			}
+		}
+
+		public void ResetProperty (Gtk.AccessibleProperty property)
+		{
+			gtk_accessible_reset_property (Handle, (int) property);
+		}
+
+		public void ResetRelation (Gtk.AccessibleRelation relation)
+		{
+			gtk_accessible_reset_relation (Handle, (int) relation);
+		}
+
+		public void ResetState (Gtk.AccessibleState state)
+		{
+			gtk_accessible_reset_state (Handle, (int) state);
+		}
+
+		// The members below call functions GTK gained after 4.8.
+
+		public void Announce (string message, Gtk.AccessibleAnnouncementPriority priority)
+		{
+			IntPtr native_message = GLib.Marshaller.StringToPtrGStrdup (message);
+			gtk_accessible_announce (Handle, native_message, (int) priority);
+			GLib.Marshaller.Free (native_message);
+		}
+
+		public string AccessibleId {
+			get {
+				return GLib.Marshaller.PtrToStringGFree (gtk_accessible_get_accessible_id (Handle));
+			}
+		}
+
+		public Gtk.IAccessible AccessibleParent {
+			get {
+				return Gtk.AccessibleAdapter.GetObject (gtk_accessible_get_accessible_parent (Handle), true);
+			}
+		}
+
+		public Gtk.ATContext AtContext {
+			get {
+				return GLib.Object.GetObject (gtk_accessible_get_at_context (Handle), true) as Gtk.ATContext;
+			}
+		}
+
+		public bool GetBounds (out int x, out int y, out int width, out int height)
+		{
+			return gtk_accessible_get_bounds (Handle, out x, out y, out width, out height);
+		}
+
+		public Gtk.IAccessible FirstAccessibleChild {
+			get {
+				return Gtk.AccessibleAdapter.GetObject (gtk_accessible_get_first_accessible_child (Handle), true);
+			}
+		}
+
+		public Gtk.IAccessible NextAccessibleSibling {
+			get {
+				return Gtk.AccessibleAdapter.GetObject (gtk_accessible_get_next_accessible_sibling (Handle), true);
+			}
+		}
+
+		public bool GetPlatformState (Gtk.AccessiblePlatformState state)
+		{
+			return gtk_accessible_get_platform_state (Handle, (int) state);
+		}
+
+		public void SetAccessibleParent (Gtk.IAccessible parent, Gtk.IAccessible next_sibling)
+		{
+			gtk_accessible_set_accessible_parent (Handle, parent == null ? IntPtr.Zero : parent.Handle, next_sibling == null ? IntPtr.Zero : next_sibling.Handle);
+		}
+
+		public void UpdateNextAccessibleSibling (Gtk.IAccessible new_sibling)
+		{
+			gtk_accessible_update_next_accessible_sibling (Handle, new_sibling == null ? IntPtr.Zero : new_sibling.Handle);
+		}
+
+		public void UpdatePlatformState (Gtk.AccessiblePlatformState state)
+		{
+			gtk_accessible_update_platform_state (Handle, (int) state);
 		}
 
 		public static new GLib.GType GType {
@@ -81,6 +185,54 @@ namespace Gtk {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate IntPtr d_gtk_widget_get_type();
 		static d_gtk_widget_get_type gtk_widget_get_type = FuncLoader.LoadFunction<d_gtk_widget_get_type>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_type"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_add_mnemonic_label(IntPtr raw, IntPtr label);
+		static d_gtk_widget_add_mnemonic_label gtk_widget_add_mnemonic_label = FuncLoader.LoadFunction<d_gtk_widget_add_mnemonic_label>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_add_mnemonic_label"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate int d_gtk_accessible_get_accessible_role(IntPtr raw);
+		static d_gtk_accessible_get_accessible_role gtk_accessible_get_accessible_role = FuncLoader.LoadFunction<d_gtk_accessible_get_accessible_role>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_accessible_role"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_accessible_reset_property(IntPtr raw, int property);
+		static d_gtk_accessible_reset_property gtk_accessible_reset_property = FuncLoader.LoadFunction<d_gtk_accessible_reset_property>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_reset_property"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_accessible_reset_relation(IntPtr raw, int relation);
+		static d_gtk_accessible_reset_relation gtk_accessible_reset_relation = FuncLoader.LoadFunction<d_gtk_accessible_reset_relation>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_reset_relation"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_accessible_reset_state(IntPtr raw, int state);
+		static d_gtk_accessible_reset_state gtk_accessible_reset_state = FuncLoader.LoadFunction<d_gtk_accessible_reset_state>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_reset_state"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_accessible_announce(IntPtr raw, IntPtr message, int priority);
+		static d_gtk_accessible_announce gtk_accessible_announce = FuncLoader.LoadFunction<d_gtk_accessible_announce>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_announce"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_accessible_get_accessible_id(IntPtr raw);
+		static d_gtk_accessible_get_accessible_id gtk_accessible_get_accessible_id = FuncLoader.LoadFunction<d_gtk_accessible_get_accessible_id>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_accessible_id"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_accessible_get_accessible_parent(IntPtr raw);
+		static d_gtk_accessible_get_accessible_parent gtk_accessible_get_accessible_parent = FuncLoader.LoadFunction<d_gtk_accessible_get_accessible_parent>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_accessible_parent"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_accessible_get_at_context(IntPtr raw);
+		static d_gtk_accessible_get_at_context gtk_accessible_get_at_context = FuncLoader.LoadFunction<d_gtk_accessible_get_at_context>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_at_context"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate bool d_gtk_accessible_get_bounds(IntPtr raw, out int x, out int y, out int width, out int height);
+		static d_gtk_accessible_get_bounds gtk_accessible_get_bounds = FuncLoader.LoadFunction<d_gtk_accessible_get_bounds>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_bounds"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_accessible_get_first_accessible_child(IntPtr raw);
+		static d_gtk_accessible_get_first_accessible_child gtk_accessible_get_first_accessible_child = FuncLoader.LoadFunction<d_gtk_accessible_get_first_accessible_child>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_first_accessible_child"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_accessible_get_next_accessible_sibling(IntPtr raw);
+		static d_gtk_accessible_get_next_accessible_sibling gtk_accessible_get_next_accessible_sibling = FuncLoader.LoadFunction<d_gtk_accessible_get_next_accessible_sibling>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_next_accessible_sibling"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate bool d_gtk_accessible_get_platform_state(IntPtr raw, int state);
+		static d_gtk_accessible_get_platform_state gtk_accessible_get_platform_state = FuncLoader.LoadFunction<d_gtk_accessible_get_platform_state>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_get_platform_state"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_accessible_set_accessible_parent(IntPtr raw, IntPtr parent, IntPtr next_sibling);
+		static d_gtk_accessible_set_accessible_parent gtk_accessible_set_accessible_parent = FuncLoader.LoadFunction<d_gtk_accessible_set_accessible_parent>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_set_accessible_parent"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_accessible_update_next_accessible_sibling(IntPtr raw, IntPtr new_sibling);
+		static d_gtk_accessible_update_next_accessible_sibling gtk_accessible_update_next_accessible_sibling = FuncLoader.LoadFunction<d_gtk_accessible_update_next_accessible_sibling>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_update_next_accessible_sibling"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_accessible_update_platform_state(IntPtr raw, int state);
+		static d_gtk_accessible_update_platform_state gtk_accessible_update_platform_state = FuncLoader.LoadFunction<d_gtk_accessible_update_platform_state>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_accessible_update_platform_state"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_g_type_query(IntPtr type, out GTypeQuery query);
 		static d_g_type_query g_type_query = FuncLoader.LoadFunction<d_g_type_query>(FuncLoader.GetProcAddress(GLibrary.Load(Library.GObject), "g_type_query"));
