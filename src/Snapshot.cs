@@ -41,10 +41,6 @@ namespace Gtk {
 		static d_gtk_snapshot_append_border gtk_snapshot_append_border = FuncLoader.LoadFunction<d_gtk_snapshot_append_border>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_border"));
 
 		public void AppendBorder (Gsk.RoundedRect outline, float[] border_width, Gdk.RGBA[] border_color) {
-			// The outline struct is copied into unmanaged memory that this method allocates and
-			// must free itself. The copy happens before the length checks, so when they throw, the
-			// memory is never freed.
-			IntPtr native_outline = GLib.Marshaller.StructureToPtrAlloc (outline);
 			// The native call reads exactly four widths and four colours, one per side. A shorter
 			// array would be read past its end, so both arrays are checked here. For example, new
 			// float[] {1, 2, 1, 2} gives top and bottom a width of 1 and the two sides a width of
@@ -53,6 +49,9 @@ namespace Gtk {
 				throw new ArgumentException("must have exactly 4 elements", "border_width");
 			if (border_color == null || border_color.Length != 4)
 				throw new ArgumentException("must have exactly 4 elements", "border_color");
+			// The outline struct is copied into unmanaged memory that this method allocates and
+			// frees itself, after the checks, so a rejected call allocates nothing.
+			IntPtr native_outline = GLib.Marshaller.StructureToPtrAlloc (outline);
 			gtk_snapshot_append_border (Handle, native_outline, border_width, border_color);
 			// The block is freed only after the call returns, because the native side reads the
 			// outline during the call.
@@ -96,6 +95,25 @@ namespace Gtk {
 			// value above uint.MaxValue throws OverflowException.
 			gtk_snapshot_append_conic_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, rotation, native_stops, new UIntPtr (n_stops));
 			Marshal.FreeHGlobal (native_stops);
+		}
+
+		/// <summary>A conic gradient through all of stops (at least two).</summary>
+		public void AppendConicGradient (Graphene.Rect bounds, Graphene.Point center, float rotation, Gsk.ColorStop[] stops) {
+			IntPtr native_stops = ArrayToPtr (stops);
+			gtk_snapshot_append_conic_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, rotation, native_stops, new UIntPtr ((ulong) stops.Length));
+			Marshal.FreeHGlobal (native_stops);
+		}
+
+		/// <summary>
+		/// The structs of an array copied one after the other into a block of unmanaged memory,
+		/// as the native calls that take a count of them read them; freed with FreeHGlobal.
+		/// </summary>
+		static IntPtr ArrayToPtr<T> (T[] array) where T : struct {
+			int size = Marshal.SizeOf<T> ();
+			IntPtr ret = Marshal.AllocHGlobal (size * Math.Max (array.Length, 1));
+			for (int i = 0; i < array.Length; i++)
+				Marshal.StructureToPtr (array [i], ret + i * size, false);
+			return ret;
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
@@ -148,6 +166,13 @@ namespace Gtk {
 			Marshal.FreeHGlobal (native_stops);
 		}
 
+		/// <summary>The gradient through all of stops (at least two).</summary>
+		public void AppendLinearGradient (Graphene.Rect bounds, Graphene.Point start_point, Graphene.Point end_point, Gsk.ColorStop[] stops) {
+			IntPtr native_stops = ArrayToPtr (stops);
+			gtk_snapshot_append_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, native_stops, new UIntPtr ((ulong) stops.Length));
+			Marshal.FreeHGlobal (native_stops);
+		}
+
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_snapshot_append_node (nint raw, nint node);
 		static d_gtk_snapshot_append_node gtk_snapshot_append_node = FuncLoader.LoadFunction<d_gtk_snapshot_append_node>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_node"));
@@ -191,6 +216,13 @@ namespace Gtk {
 			Marshal.FreeHGlobal (native_stops);
 		}
 
+		/// <summary>The gradient through all of stops (at least two).</summary>
+		public void AppendRadialGradient (Graphene.Rect bounds, Graphene.Point center, float hradius, float vradius, float start, float end, Gsk.ColorStop[] stops) {
+			IntPtr native_stops = ArrayToPtr (stops);
+			gtk_snapshot_append_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, native_stops, new UIntPtr ((ulong) stops.Length));
+			Marshal.FreeHGlobal (native_stops);
+		}
+
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_snapshot_append_repeating_linear_gradient (nint raw, nint bounds, nint start_point, nint end_point, nint stops, UIntPtr n_stops);
 		static d_gtk_snapshot_append_repeating_linear_gradient gtk_snapshot_append_repeating_linear_gradient = FuncLoader.LoadFunction<d_gtk_snapshot_append_repeating_linear_gradient>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_repeating_linear_gradient"));
@@ -202,6 +234,13 @@ namespace Gtk {
 			Marshal.FreeHGlobal (native_stops);
 		}
 
+		/// <summary>The gradient through all of stops (at least two).</summary>
+		public void AppendRepeatingLinearGradient (Graphene.Rect bounds, Graphene.Point start_point, Graphene.Point end_point, Gsk.ColorStop[] stops) {
+			IntPtr native_stops = ArrayToPtr (stops);
+			gtk_snapshot_append_repeating_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, native_stops, new UIntPtr ((ulong) stops.Length));
+			Marshal.FreeHGlobal (native_stops);
+		}
+
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_snapshot_append_repeating_radial_gradient (nint raw, nint bounds, nint center, float hradius, float vradius, float start, float end, nint stops, UIntPtr n_stops);
 		static d_gtk_snapshot_append_repeating_radial_gradient gtk_snapshot_append_repeating_radial_gradient = FuncLoader.LoadFunction<d_gtk_snapshot_append_repeating_radial_gradient>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_repeating_radial_gradient"));
@@ -210,6 +249,13 @@ namespace Gtk {
 			// The count and single-copy rule of AppendRadialGradient applies here as well.
 			IntPtr native_stops = GLib.Marshaller.StructureToPtrAlloc (stops);
 			gtk_snapshot_append_repeating_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, native_stops, new UIntPtr (n_stops));
+			Marshal.FreeHGlobal (native_stops);
+		}
+
+		/// <summary>The gradient through all of stops (at least two).</summary>
+		public void AppendRepeatingRadialGradient (Graphene.Rect bounds, Graphene.Point center, float hradius, float vradius, float start, float end, Gsk.ColorStop[] stops) {
+			IntPtr native_stops = ArrayToPtr (stops);
+			gtk_snapshot_append_repeating_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, native_stops, new UIntPtr ((ulong) stops.Length));
 			Marshal.FreeHGlobal (native_stops);
 		}
 
@@ -245,11 +291,13 @@ namespace Gtk {
 		static d_gtk_snapshot_free_to_node gtk_snapshot_free_to_node = FuncLoader.LoadFunction<d_gtk_snapshot_free_to_node>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_free_to_node"));
 
 		/// <summary>
-		/// The true flag hands ownership of the returned node to the managed wrapper. The native
-		/// snapshot is consumed by this call, so the Snapshot must not be used afterwards.
+		/// The true flag hands ownership of the returned node to the managed wrapper. The recorded
+		/// drawing is taken out of the snapshot, which is left empty.
 		/// </summary>
 		public new Gsk.RenderNode FreeToNode () {
-			return GLib.Opaque.GetOpaque (gtk_snapshot_free_to_node (Handle), typeof (Gsk.RenderNode), true) as Gsk.RenderNode;
+			// The native call drops a reference to the snapshot. It is handed one of its own, so
+			// the managed wrapper keeps its reference and stays valid, now empty.
+			return GLib.Opaque.GetOpaque (gtk_snapshot_free_to_node (OwnedHandle), typeof (Gsk.RenderNode), true) as Gsk.RenderNode;
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
@@ -257,9 +305,8 @@ namespace Gtk {
 		static d_gtk_snapshot_free_to_paintable gtk_snapshot_free_to_paintable = FuncLoader.LoadFunction<d_gtk_snapshot_free_to_paintable>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_free_to_paintable"));
 
 		public new Gdk.IPaintable FreeToPaintable (Graphene.Size size) {
-			// The returned paintable is wrapped with ownership taken (true). After this call, the
-			// snapshot behind Handle is freed on the native side.
-			return Gdk.PaintableAdapter.GetObject (gtk_snapshot_free_to_paintable (Handle, size == null ? IntPtr.Zero : size.Handle), true) as Gdk.IPaintable;
+			// As in FreeToNode, the reference the native call drops is one handed to it.
+			return Gdk.PaintableAdapter.GetObject (gtk_snapshot_free_to_paintable (OwnedHandle, size == null ? IntPtr.Zero : size.Handle), true) as Gdk.IPaintable;
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
@@ -433,6 +480,13 @@ namespace Gtk {
 			Marshal.FreeHGlobal (native_shadow);
 		}
 
+		/// <summary>Draws the content pushed until Pop with all of shadows behind it.</summary>
+		public void PushShadow (Gsk.Shadow[] shadows) {
+			IntPtr native_shadows = ArrayToPtr (shadows);
+			gtk_snapshot_push_shadow (Handle, native_shadows, new UIntPtr ((ulong) shadows.Length));
+			Marshal.FreeHGlobal (native_shadows);
+		}
+
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_snapshot_push_stroke (nint raw, nint path, nint stroke);
 		static d_gtk_snapshot_push_stroke gtk_snapshot_push_stroke = FuncLoader.LoadFunction<d_gtk_snapshot_push_stroke>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_push_stroke"));
@@ -542,7 +596,7 @@ namespace Gtk {
 		static d_gtk_snapshot_to_node gtk_snapshot_to_node = FuncLoader.LoadFunction<d_gtk_snapshot_to_node>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_to_node"));
 
 		public new Gsk.RenderNode ToNode () {
-			// Unlike FreeToNode, this leaves the snapshot object in place, and the returned node
+			// Like FreeToNode, this leaves the snapshot object in place, and the returned node
 			// is owned by the managed wrapper.
 			return GLib.Opaque.GetOpaque (gtk_snapshot_to_node (Handle), typeof (Gsk.RenderNode), true) as Gsk.RenderNode;
 		}

@@ -60,6 +60,7 @@ namespace GLib {
 		[DllImport (GObjectLib)] internal static extern void g_type_query (IntPtr type, out TypeQuery query);
 		[DllImport (GObjectLib)] internal static extern IntPtr g_type_register_static_simple (IntPtr parent, IntPtr name, uint class_size, ClassInitFunc class_init, uint instance_size, IntPtr instance_init, int flags);
 		[DllImport (GObjectLib)] internal static extern void g_type_add_interface_static (IntPtr type, IntPtr iface, ref InterfaceInfo info);
+		[DllImport (GObjectLib)] internal static extern IntPtr g_type_interface_prerequisites (IntPtr iface, out uint n_prerequisites);
 
 		[StructLayout (LayoutKind.Sequential)]
 		internal struct TypeQuery {

@@ -133,18 +133,34 @@ namespace GLib {
 			GType.Register (gtype, type);
 
 			var inherited = new HashSet<Type> (type.BaseType.GetInterfaces ());
+			var adapters = new List<GInterfaceAdapter> ();
 			foreach (Type iface in type.GetInterfaces ()) {
 				if (inherited.Contains (iface))
 					continue;
 				var attr = iface.GetCustomAttribute<GInterfaceAttribute> ();
-				if (attr == null)
-					continue;
-				var adapter = (GInterfaceAdapter) Activator.CreateInstance (attr.Adapter);
+				if (attr != null)
+					adapters.Add ((GInterfaceAdapter) Activator.CreateInstance (attr.Adapter));
+			}
+			// An interface goes on after the interfaces it requires (GtkSymbolicPaintable after
+			// GdkPaintable), as GLib only adds an interface whose prerequisites the type has.
+			while (adapters.Count > 0) {
+				GInterfaceAdapter adapter = adapters.Find (a => HasPrerequisites (gtype, a.GInterfaceGType)) ?? adapters [0];
+				adapters.Remove (adapter);
 				var info = new Native.InterfaceInfo { init = adapter.InitHandler };
 				KeepAlive (adapter);
 				Native.g_type_add_interface_static (gtype.Val, adapter.GInterfaceGType.Val, ref info);
 			}
 			return gtype;
+		}
+
+		static bool HasPrerequisites (GType gtype, GType iface)
+		{
+			IntPtr prerequisites = Native.g_type_interface_prerequisites (iface.Val, out uint n);
+			bool ret = true;
+			for (int i = 0; i < n; i++)
+				ret &= gtype.IsA (new GType (Marshal.ReadIntPtr (prerequisites, i * IntPtr.Size)));
+			Native.g_free (prerequisites);
+			return ret;
 		}
 
 		/// <summary>

@@ -92,4 +92,44 @@ namespace Gsk {
 		Winding,
 		EvenOdd,
 	}
+
+	/// <summary>
+	/// The kind of a render node, sequential from NotARenderNode = 0 in the native order; the
+	/// values after GlShaderNode came with GTK 4.10 (TextureScale, Mask) and 4.14 (Fill, Stroke,
+	/// Subsurface).
+	/// </summary>
+	public enum RenderNodeType {
+
+		NotARenderNode = 0,
+		ContainerNode,
+		CairoNode,
+		ColorNode,
+		LinearGradientNode,
+		RepeatingLinearGradientNode,
+		RadialGradientNode,
+		RepeatingRadialGradientNode,
+		ConicGradientNode,
+		BorderNode,
+		TextureNode,
+		InsetShadowNode,
+		OutsetShadowNode,
+		TransformNode,
+		OpacityNode,
+		ColorMatrixNode,
+		RepeatNode,
+		ClipNode,
+		RoundedClipNode,
+		ShadowNode,
+		BlendNode,
+		CrossFadeNode,
+		TextNode,
+		BlurNode,
+		DebugNode,
+		GlShaderNode,
+		TextureScaleNode,
+		MaskNode,
+		FillNode,
+		StrokeNode,
+		SubsurfaceNode,
+	}
 }
