@@ -4,7 +4,8 @@ namespace Example {
 
 	/// <summary>
 	/// Builds a list from its arguments (or a few fruit names), filters it by a search text and
-	/// sorts it through GTK's list models, and prints what comes out.
+	/// sorts it through GTK's list models, and prints what comes out; then shows a window with a
+	/// picture drawn in C# and the controls of a media stream, until the window closes.
 	/// </summary>
 	static class Program {
 		static void Main (string[] args)
@@ -17,6 +18,18 @@ namespace Example {
 			GLib.IListModel model = sorted;
 			for (uint i = 0; i < model.NItems; i++)
 				Console.WriteLine (((StringObject) model.GetObject (i)).String);
+
+			Global.Init ();
+			var box = new Box (Orientation.Vertical, 6);
+			box.Append (new Picture (Drawing.Paint (words)) { ContentFit = ContentFit.Contain, AlternativeText = "The fruit names drawn in C#" });
+			var stream = new Drawing.ClockStream ();
+			box.Append (new MediaControls (stream));
+			var window = new Window { Title = "GTK 4 from C#", Child = box };
+			window.SetDefaultSize (420, 320);
+			var loop = new GLib.MainLoop ();
+			window.CloseRequest += (sender, e) => loop.Quit ();
+			window.Present ();
+			loop.Run ();
 		}
 	}
 }

@@ -291,12 +291,12 @@ namespace Gtk {
 		static d_gtk_snapshot_free_to_node gtk_snapshot_free_to_node = FuncLoader.LoadFunction<d_gtk_snapshot_free_to_node>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_free_to_node"));
 
 		/// <summary>
-		/// The true flag hands ownership of the returned node to the managed wrapper. The recorded
-		/// drawing is taken out of the snapshot, which is left empty.
+		/// The true flag hands ownership of the returned node to the managed wrapper. The snapshot
+		/// is used up, as with ToNode, and must not record again.
 		/// </summary>
 		public new Gsk.RenderNode FreeToNode () {
 			// The native call drops a reference to the snapshot. It is handed one of its own, so
-			// the managed wrapper keeps its reference and stays valid, now empty.
+			// the reference the managed wrapper holds stays valid until the wrapper goes.
 			return GLib.Opaque.GetOpaque (gtk_snapshot_free_to_node (OwnedHandle), typeof (Gsk.RenderNode), true) as Gsk.RenderNode;
 		}
 
@@ -596,8 +596,8 @@ namespace Gtk {
 		static d_gtk_snapshot_to_node gtk_snapshot_to_node = FuncLoader.LoadFunction<d_gtk_snapshot_to_node>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_to_node"));
 
 		public new Gsk.RenderNode ToNode () {
-			// Like FreeToNode, this leaves the snapshot object in place, and the returned node
-			// is owned by the managed wrapper.
+			// The recording ends here: the snapshot must not record again. The returned node is
+			// owned by the managed wrapper.
 			return GLib.Opaque.GetOpaque (gtk_snapshot_to_node (Handle), typeof (Gsk.RenderNode), true) as Gsk.RenderNode;
 		}
 

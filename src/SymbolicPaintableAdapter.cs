@@ -82,23 +82,10 @@ namespace Gtk {
 			IntPtr ifaceptr = new IntPtr (ptr.ToInt64 () + class_offset);
 			// The snapshot_with_weight slot exists from GTK 4.22 on: the vtable of an older GTK
 			// ends before it, so only the slots that the native interface struct holds are set.
-			g_type_query (_gtype.Val, out GTypeQuery query);
 			Marshal.WriteIntPtr (ifaceptr, Marshal.GetFunctionPointerForDelegate (iface.SnapshotSymbolic));
-			if (query.class_size >= class_offset + 2 * IntPtr.Size)
+			if (Widget.TypeSized (_gtype, true).Size >= class_offset + 2 * IntPtr.Size)
 				Marshal.WriteIntPtr (ifaceptr, IntPtr.Size, Marshal.GetFunctionPointerForDelegate (iface.SnapshotWithWeight));
 		}
-
-		[StructLayout (LayoutKind.Sequential)]
-		struct GTypeQuery {
-			public IntPtr type;
-			public IntPtr type_name;
-			public uint class_size;
-			public uint instance_size;
-		}
-
-		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void d_g_type_query(IntPtr type, out GTypeQuery query);
-		static d_g_type_query g_type_query = FuncLoader.LoadFunction<d_g_type_query>(FuncLoader.GetProcAddress(GLibrary.Load(Library.GObject), "g_type_query"));
 
 		/// <summary>
 		/// Used for registering the interface on a managed type; only this constructor installs the

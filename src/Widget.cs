@@ -27,6 +27,14 @@ namespace Gtk {
 			}
 		}
 
+		/// <summary>The widget's style information, which the snapshot's render calls draw with.</summary>
+		[Obsolete]
+		public Gtk.StyleContext StyleContext {
+			get {
+				return GLib.Object.GetObject (gtk_widget_get_style_context (Handle)) as Gtk.StyleContext;
+			}
+		}
+
 		/// <summary>Attaches controller to the widget, which then owns it.</summary>
 		public void AddController (Gtk.EventController controller)
 		{
@@ -114,6 +122,9 @@ namespace Gtk {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate int d_gtk_widget_get_height(IntPtr raw);
 		static d_gtk_widget_get_height gtk_widget_get_height = FuncLoader.LoadFunction<d_gtk_widget_get_height>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_height"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_style_context(IntPtr raw);
+		static d_gtk_widget_get_style_context gtk_widget_get_style_context = FuncLoader.LoadFunction<d_gtk_widget_get_style_context>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_style_context"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_widget_add_controller(IntPtr raw, IntPtr controller);
 		static d_gtk_widget_add_controller gtk_widget_add_controller = FuncLoader.LoadFunction<d_gtk_widget_add_controller>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_add_controller"));

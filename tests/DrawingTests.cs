@@ -1,0 +1,205 @@
+namespace Tests {
+	using System;
+	using System.IO;
+	using Gtk;
+	using Xunit;
+
+	public class DrawingTests {
+		static readonly Gdk.RGBA Red = new Gdk.RGBA (1, 0, 0, 1);
+		static readonly Gdk.RGBA Blue = new Gdk.RGBA (0, 0, 1, 1);
+
+		/// <summary>A 24x16 PNG (red left half, blue right half) written to a new temporary file.</summary>
+		internal static string WritePng ()
+		{
+			string path = Path.Combine (Path.GetTempPath (), "gtk4-test-" + Guid.NewGuid ().ToString ("N") + ".png");
+			File.WriteAllBytes (path, Convert.FromBase64String ("iVBORw0KGgoAAAANSUhEUgAAABgAAAAQCAYAAAAMJL+VAAAAI0lEQVR42mM4ISf3nxQsJ3eCJMwwasGoBaMWjFowasFQsAAAuGwEruERMV0AAAAASUVORK5CYII="));
+			return path;
+		}
+
+		static void AssertBounds (Graphene.Rect bounds, float x, float y, float width, float height)
+		{
+			Assert.Equal (new[] { x, y, width, height }, new[] { bounds.X, bounds.Y, bounds.Width, bounds.Height });
+		}
+
+		[Fact]
+		public void SnapshotRecordsDrawingIntoNodesAndPaintables ()
+		{
+			Gui.Init ();
+			var snapshot = new Gtk.Snapshot ();
+			snapshot.AppendColor (Red, new Graphene.Rect (10, 20, 30, 40));
+			Gsk.RenderNode node = snapshot.ToNode ();
+			Assert.Equal (Gsk.RenderNodeType.ColorNode, node.NodeType);
+			AssertBounds (node.Bounds, 10, 20, 30, 40);
+
+			// A snapshot records once: ToNode ends it. Transforms, clips and effects nest; each
+			// push ends at its Pop.
+			snapshot = new Gtk.Snapshot ();
+			snapshot.Save ();
+			snapshot.Translate (new Graphene.Point (100, 0));
+			snapshot.PushClip (new Graphene.Rect (0, 0, 50, 50));
+			snapshot.PushOpacity (0.5);
+			snapshot.AppendLinearGradient (new Graphene.Rect (0, 0, 80, 80), new Graphene.Point (0, 0), new Graphene.Point (80, 0), new[] { new Gsk.ColorStop (0, Red), new Gsk.ColorStop (1, Blue) });
+			snapshot.Pop ();
+			snapshot.Pop ();
+			snapshot.Restore ();
+			var rounded = new Gsk.RoundedRect (new Graphene.Rect (0, 0, 20, 20), 5);
+			snapshot.PushRoundedClip (rounded);
+			snapshot.AppendBorder (rounded, new float[] { 1, 2, 1, 2 }, new[] { Red, Blue, Red, Blue });
+			snapshot.Pop ();
+			snapshot.PushBlur (2);
+			snapshot.AppendOutsetShadow (rounded, Blue, 1, 1, 0, 3);
+			snapshot.Pop ();
+			snapshot.PushShadow (new[] { new Gsk.Shadow (Blue, 2, 2, 1) });
+			snapshot.AppendRadialGradient (new Graphene.Rect (0, 0, 10, 10), new Graphene.Point (5, 5), 5, 5, 0, 1, new[] { new Gsk.ColorStop (0, Red), new Gsk.ColorStop (1, Blue) });
+			snapshot.Pop ();
+			snapshot.PushBlend (Gsk.BlendMode.Multiply);
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.AppendColor (Blue, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.PushCrossFade (0.5);
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.AppendColor (Blue, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.PushRepeat (new Graphene.Rect (0, 0, 40, 10), null);
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			var identity = new Graphene.Matrix (new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
+			snapshot.PushColorMatrix (identity, new Graphene.Vec4 (0, 0, 0, 0));
+			snapshot.AppendTexture (Gdk.Texture.NewFromFilename (WritePng ()), new Graphene.Rect (0, 0, 24, 16));
+			snapshot.Pop ();
+			snapshot.Transform (Gsk.Transform.Parse ("scale(2)"));
+			var layout = new Pango.Layout (new Pango.Context ()) { Text = "Hello" };
+			snapshot.AppendLayout (layout, Red);
+			using (Cairo.Context cr = snapshot.AppendCairo (new Graphene.Rect (0, 0, 10, 10))) {
+				cr.SetSourceRGBA (0, 1, 0, 1);
+				cr.Rectangle (0, 0, 10, 10);
+				cr.Fill ();
+			}
+			var label = new TextWidget ();
+#pragma warning disable 612
+			snapshot.RenderBackground (label.StyleContext, 0, 0, 10, 10);
+			snapshot.RenderLayout (label.StyleContext, 0, 0, layout);
+#pragma warning restore 612
+
+			node = snapshot.FreeToNode ();
+			Assert.Equal (Gsk.RenderNodeType.ContainerNode, node.NodeType);
+			Assert.Equal (150, node.Bounds.X + node.Bounds.Width);
+
+			snapshot = new Gtk.Snapshot ();
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 8, 6));
+			Gdk.IPaintable paintable = snapshot.ToPaintable (new Graphene.Size (8, 6));
+			Assert.Equal (8, paintable.IntrinsicWidth);
+			Assert.Equal (6, paintable.IntrinsicHeight);
+			Assert.Equal (Gdk.PaintableFlags.StaticSize | Gdk.PaintableFlags.StaticContents, paintable.Flags);
+		}
+
+		[Fact]
+		public void PictureShowsImagesFromEverySource ()
+		{
+			Gui.Init ();
+			string png = WritePng ();
+			var picture = new Picture (png) { ContentFit = ContentFit.Cover, CanShrink = false, AlternativeText = "two halves" };
+			var window = Gui.Show (picture);
+			Assert.Equal (24, picture.Paintable.IntrinsicWidth);
+			Assert.IsType<Gdk.Texture> (picture.Paintable);
+			Assert.Equal (ContentFit.Cover, picture.ContentFit);
+			Assert.False (picture.CanShrink);
+			Assert.Equal ("two halves", picture.AlternativeText);
+#pragma warning disable 612
+			picture.KeepAspectRatio = false;
+			Assert.False (picture.KeepAspectRatio);
+#pragma warning restore 612
+
+			var file = GLib.FileAdapter.NewForPath (png);
+			Assert.Equal (png, new Picture (file).File.Path);
+			picture.File = file;
+			Assert.Equal (png, picture.File.Path);
+			Assert.Equal (16, new Picture (Gdk.Texture.NewFromFilename (png)).Paintable.IntrinsicHeight);
+#pragma warning disable 612
+			Assert.Equal (24, new Picture (new Gdk.Pixbuf (png)).Paintable.IntrinsicWidth);
+#pragma warning restore 612
+			Picture resource = Picture.NewForResource ("/org/gtk/libgtk/icons/16x16/actions/bookmark-new.png");
+			Assert.Equal (16, resource.Paintable.IntrinsicWidth);
+			picture.Filename = null;
+			Assert.Null (picture.Paintable);
+			picture.Resource = "/org/gtk/libgtk/icons/16x16/actions/bookmark-new.png";
+			Assert.Equal (16, picture.Paintable.IntrinsicHeight);
+			window.Destroy ();
+		}
+
+		/// <summary>A C# paintable that GTK draws as a symbolic icon, in the colors it is given.</summary>
+		class Dot : GLib.Object, Gdk.IPaintableImplementor, ISymbolicPaintableImplementor {
+			public Gdk.RGBA Drawn;
+
+			public Dot ()
+			{
+				CreateNativeObject (new string [0], new GLib.Value [0]);
+			}
+
+			public int IntrinsicWidth {
+				get { return 12; }
+			}
+
+			public int IntrinsicHeight {
+				get { return 12; }
+			}
+
+			public void Snapshot (Gdk.Snapshot snapshot, double width, double height)
+			{
+				SnapshotSymbolic (snapshot, width, height, new Gdk.RGBA (0, 0, 0, 1), 1);
+			}
+
+			public void SnapshotSymbolic (Gdk.Snapshot snapshot, double width, double height, Gdk.RGBA colors, ulong n_colors)
+			{
+				Drawn = colors;
+				((Gtk.Snapshot) snapshot).AppendColor (colors, new Graphene.Rect (0, 0, (float) width, (float) height));
+			}
+
+			public void SnapshotWithWeight (Gdk.Snapshot snapshot, double width, double height, Gdk.RGBA colors, ulong n_colors, double weight)
+			{
+				SnapshotSymbolic (snapshot, width, height, colors, n_colors);
+			}
+		}
+
+		[Fact]
+		public void PaintablesDrawIconsCSharpClassesAndWidgets ()
+		{
+			Gui.Init ();
+			var icon = new IconPaintable (GLib.FileAdapter.NewForPath (WritePng ()), 32, 2);
+			Assert.Equal (32, icon.IntrinsicWidth);
+			var snapshot = new Gtk.Snapshot ();
+			// The 24x16 image keeps its aspect ratio, centred in the square.
+			icon.Snapshot (snapshot, 32, 32);
+			Graphene.Rect bounds = snapshot.FreeToNode ().Bounds;
+			Assert.Equal (32, bounds.Width);
+			Assert.Equal (32f * 16 / 24, bounds.Height, 3);
+			snapshot = new Gtk.Snapshot ();
+			icon.SnapshotSymbolic (snapshot, 16, 16, Red, 1);
+			Assert.Equal (16, snapshot.ToNode ().Bounds.Width);
+
+			var dot = new Dot ();
+			var symbolic = new SymbolicPaintableAdapter (dot);
+			snapshot = new Gtk.Snapshot ();
+			symbolic.SnapshotSymbolic (snapshot, 20, 10, Blue, 1);
+			Assert.Equal (Blue.Blue, dot.Drawn.Blue);
+			Gsk.RenderNode node = snapshot.ToNode ();
+			Assert.Equal (Gsk.RenderNodeType.ColorNode, node.NodeType);
+			AssertBounds (node.Bounds, 0, 0, 20, 10);
+			Gdk.IPaintable paintable = Gdk.PaintableAdapter.GetObject (dot);
+			Assert.Equal (12, paintable.IntrinsicWidth);
+			Assert.Equal (1.0, paintable.IntrinsicAspectRatio);
+			Assert.Same (dot, ((SymbolicPaintableAdapter) SymbolicPaintableAdapter.GetObject (dot.Handle, false)).Implementor);
+
+			var picture = new Picture (paintable);
+			var window = Gui.Show (picture, 120, 80);
+			var widget_paintable = new WidgetPaintable (picture);
+			Assert.Same (picture, widget_paintable.Widget);
+			Gui.RunUntil (() => widget_paintable.IntrinsicWidth > 0);
+			Assert.Equal (picture.Width, widget_paintable.IntrinsicWidth);
+			Assert.Equal (picture.Height, widget_paintable.IntrinsicHeight);
+			window.Destroy ();
+		}
+	}
+}
