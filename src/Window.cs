@@ -11,11 +11,14 @@ namespace Gtk {
 
 		public Window () : base (IntPtr.Zero)
 		{
-			if (GetType () != typeof (Window)) {
+			if (GetType () != typeof (Window))
 				CreateNativeObject (new string [0], new GLib.Value [0]);
-				return;
-			}
-			Raw = gtk_window_new ();
+			else
+				Raw = gtk_window_new ();
+			// A new window comes with one reference, which GTK keeps for its list of toplevels
+			// and drops when the window is destroyed. The wrapper took that one over, so GTK's
+			// is given back: otherwise the destroyed window is freed under the wrapper.
+			g_object_ref (Handle);
 		}
 
 		[GLib.Property ("title")]
@@ -125,6 +128,9 @@ namespace Gtk {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_window_destroy(IntPtr raw);
 		static d_gtk_window_destroy gtk_window_destroy = FuncLoader.LoadFunction<d_gtk_window_destroy>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_window_destroy"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_g_object_ref(IntPtr raw);
+		static d_g_object_ref g_object_ref = FuncLoader.LoadFunction<d_g_object_ref>(FuncLoader.GetProcAddress(GLibrary.Load(Library.GObject), "g_object_ref"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate IntPtr d_gtk_window_get_type();
 		static d_gtk_window_get_type gtk_window_get_type = FuncLoader.LoadFunction<d_gtk_window_get_type>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_window_get_type"));

@@ -96,6 +96,43 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void SnapshotRecordsTheNewerCalls ()
+		{
+			Gui.Init ();
+			var snapshot = new Gtk.Snapshot ();
+			Gsk.Path path = Gsk.Path.Parse ("M 10 10 L 50 10 L 50 30 Z");
+			snapshot.AppendFill (path, Gsk.FillRule.EvenOdd, Red);
+			snapshot.AppendStroke (path, new Gsk.Stroke (2f), Blue);
+			snapshot.PushFill (path, Gsk.FillRule.Winding);
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 60, 60));
+			snapshot.Pop ();
+			snapshot.PushMask (Gsk.MaskMode.Luminance);
+			snapshot.AppendColor (Blue, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.PushComposite (Gsk.PorterDuff.SourceOverDest);
+			snapshot.AppendColor (Blue, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.PushIsolation (Gsk.Isolation.All);
+			snapshot.PushCopy ();
+			snapshot.AppendColor (Red, new Graphene.Rect (0, 0, 5, 5));
+			snapshot.Pop ();
+			snapshot.AppendPaste (new Graphene.Rect (0, 0, 5, 5), 0);
+			snapshot.Pop ();
+			var identity = Gsk.ComponentTransfer.NewIdentity ();
+			snapshot.PushComponentTransfer (identity, identity, identity, Gsk.ComponentTransfer.NewLinear (0.5f, 0));
+			snapshot.AppendScaledTexture (Gdk.Texture.NewFromFilename (WritePng ()), Gsk.ScalingFilter.Nearest, new Graphene.Rect (0, 70, 48, 32));
+			snapshot.Pop ();
+			Gsk.RenderNode node = snapshot.FreeToNode ();
+			Assert.Equal (Gsk.RenderNodeType.ContainerNode, node.NodeType);
+			Assert.Equal (102, node.Bounds.Y + node.Bounds.Height);
+			Assert.Equal ("M 10 10 L 50 10 L 50 30 Z", path.ToString ());
+		}
+
+		[Fact]
 		public void PictureShowsImagesFromEverySource ()
 		{
 			Gui.Init ();

@@ -12,6 +12,20 @@ namespace Gsk {
 
 		public Path (IntPtr raw) : base (raw) {}
 
+		/// <summary>A path from SVG path data, e.g. "M 0 0 L 10 0 Z"; null when it does not parse.</summary>
+		public static Path Parse (string str)
+		{
+			IntPtr native_str = GLib.Marshaller.StringToPtrGStrdup (str);
+			IntPtr raw = gsk_path_parse (native_str);
+			GLib.Marshaller.Free (native_str);
+			return raw == IntPtr.Zero ? null : new Path (raw);
+		}
+
+		public override string ToString ()
+		{
+			return GLib.Marshaller.PtrToStringGFree (gsk_path_to_string (Handle));
+		}
+
 		protected override IntPtr Copy (IntPtr raw)
 		{
 			return gsk_path_ref (raw);
@@ -22,6 +36,8 @@ namespace Gsk {
 			gsk_path_unref (raw);
 		}
 
+		[DllImport (Lib)] static extern IntPtr gsk_path_parse (IntPtr str);
+		[DllImport (Lib)] static extern IntPtr gsk_path_to_string (IntPtr self);
 		[DllImport (Lib)] static extern IntPtr gsk_path_ref (IntPtr self);
 		[DllImport (Lib)] static extern void gsk_path_unref (IntPtr self);
 	}
@@ -31,6 +47,10 @@ namespace Gsk {
 		const string Lib = "libgtk-4.so.1";
 
 		public Stroke (IntPtr raw) : base (raw) {}
+
+		/// <summary>A stroke of that width; a whole number must be written as a float (2f), as
+		/// it would otherwise take the raw pointer constructor.</summary>
+		public Stroke (float line_width) : base (gsk_stroke_new (line_width)) {}
 
 		protected override IntPtr Copy (IntPtr raw)
 		{
@@ -42,6 +62,7 @@ namespace Gsk {
 			gsk_stroke_free (raw);
 		}
 
+		[DllImport (Lib)] static extern IntPtr gsk_stroke_new (float line_width);
 		[DllImport (Lib)] static extern IntPtr gsk_stroke_copy (IntPtr self);
 		[DllImport (Lib)] static extern void gsk_stroke_free (IntPtr self);
 	}
@@ -51,6 +72,18 @@ namespace Gsk {
 		const string Lib = "libgtk-4.so.1";
 
 		public ComponentTransfer (IntPtr raw) : base (raw) {}
+
+		/// <summary>The transfer that leaves the component as it is.</summary>
+		public static ComponentTransfer NewIdentity ()
+		{
+			return new ComponentTransfer (gsk_component_transfer_new_identity ());
+		}
+
+		/// <summary>The transfer c -> c * m + b.</summary>
+		public static ComponentTransfer NewLinear (float m, float b)
+		{
+			return new ComponentTransfer (gsk_component_transfer_new_linear (m, b));
+		}
 
 		protected override IntPtr Copy (IntPtr raw)
 		{
@@ -62,6 +95,8 @@ namespace Gsk {
 			gsk_component_transfer_free (raw);
 		}
 
+		[DllImport (Lib)] static extern IntPtr gsk_component_transfer_new_identity ();
+		[DllImport (Lib)] static extern IntPtr gsk_component_transfer_new_linear (float m, float b);
 		[DllImport (Lib)] static extern IntPtr gsk_component_transfer_copy (IntPtr self);
 		[DllImport (Lib)] static extern void gsk_component_transfer_free (IntPtr self);
 	}
