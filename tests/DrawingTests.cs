@@ -69,6 +69,18 @@ namespace Tests {
 			snapshot.PushColorMatrix (identity, new Graphene.Vec4 (0, 0, 0, 0));
 			snapshot.AppendTexture (Gdk.Texture.NewFromFilename (WritePng ()), new Graphene.Rect (0, 0, 24, 16));
 			snapshot.Pop ();
+			snapshot.AppendInsetShadow (rounded, Red, 1, 1, 1, 2);
+			snapshot.AppendConicGradient (new Graphene.Rect (0, 0, 10, 10), new Graphene.Point (5, 5), 45, new[] { new Gsk.ColorStop (0, Red), new Gsk.ColorStop (1, Blue) });
+			snapshot.Save ();
+			snapshot.Rotate (10);
+			snapshot.Scale (2, 1);
+			snapshot.Perspective (100);
+			snapshot.Rotate3d (30, new Graphene.Vec3 (0, 1, 0));
+			snapshot.Scale3d (1, 1, 2);
+			snapshot.Translate3d (new Graphene.Point3D (1, 1, 1));
+			snapshot.TransformMatrix (identity);
+			snapshot.AppendRepeatingLinearGradient (new Graphene.Rect (0, 0, 10, 10), new Graphene.Point (0, 0), new Graphene.Point (2, 0), new[] { new Gsk.ColorStop (0, Red), new Gsk.ColorStop (1, Blue) });
+			snapshot.Restore ();
 			snapshot.Transform (Gsk.Transform.Parse ("scale(2)"));
 			var layout = new Pango.Layout (new Pango.Context ()) { Text = "Hello" };
 			snapshot.AppendLayout (layout, Red);
@@ -81,6 +93,9 @@ namespace Tests {
 #pragma warning disable 612
 			snapshot.RenderBackground (label.StyleContext, 0, 0, 10, 10);
 			snapshot.RenderLayout (label.StyleContext, 0, 0, layout);
+			snapshot.RenderFrame (label.StyleContext, 0, 0, 10, 10);
+			snapshot.RenderFocus (label.StyleContext, 0, 0, 10, 10);
+			snapshot.RenderInsertionCursor (label.StyleContext, 0, 0, layout, 2, Pango.Direction.Ltr);
 #pragma warning restore 612
 
 			node = snapshot.FreeToNode ();
@@ -93,6 +108,9 @@ namespace Tests {
 			Assert.Equal (8, paintable.IntrinsicWidth);
 			Assert.Equal (6, paintable.IntrinsicHeight);
 			Assert.Equal (Gdk.PaintableFlags.StaticSize | Gdk.PaintableFlags.StaticContents, paintable.Flags);
+			snapshot = new Gtk.Snapshot ();
+			snapshot.AppendColor (Blue, new Graphene.Rect (0, 0, 3, 4));
+			Assert.Equal (4, snapshot.FreeToPaintable (null).IntrinsicHeight);
 		}
 
 		[Fact]
