@@ -16,6 +16,15 @@ namespace Tests {
 			return path;
 		}
 
+		/// <summary>The PNG of WritePng as a texture; the file is gone again.</summary>
+		static Gdk.Texture PngTexture ()
+		{
+			string path = WritePng ();
+			Gdk.Texture texture = Gdk.Texture.NewFromFilename (path);
+			File.Delete (path);
+			return texture;
+		}
+
 		static void AssertBounds (Graphene.Rect bounds, float x, float y, float width, float height)
 		{
 			Assert.Equal (new[] { x, y, width, height }, new[] { bounds.X, bounds.Y, bounds.Width, bounds.Height });
@@ -67,7 +76,7 @@ namespace Tests {
 			snapshot.Pop ();
 			var identity = new Graphene.Matrix (new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
 			snapshot.PushColorMatrix (identity, new Graphene.Vec4 (0, 0, 0, 0));
-			snapshot.AppendTexture (Gdk.Texture.NewFromFilename (WritePng ()), new Graphene.Rect (0, 0, 24, 16));
+			snapshot.AppendTexture (PngTexture (), new Graphene.Rect (0, 0, 24, 16));
 			snapshot.Pop ();
 			snapshot.AppendInsetShadow (rounded, Red, 1, 1, 1, 2);
 			snapshot.AppendConicGradient (new Graphene.Rect (0, 0, 10, 10), new Graphene.Point (5, 5), 45, new[] { new Gsk.ColorStop (0, Red), new Gsk.ColorStop (1, Blue) });
@@ -142,7 +151,7 @@ namespace Tests {
 			snapshot.Pop ();
 			var identity = Gsk.ComponentTransfer.NewIdentity ();
 			snapshot.PushComponentTransfer (identity, identity, identity, Gsk.ComponentTransfer.NewLinear (0.5f, 0));
-			snapshot.AppendScaledTexture (Gdk.Texture.NewFromFilename (WritePng ()), Gsk.ScalingFilter.Nearest, new Graphene.Rect (0, 70, 48, 32));
+			snapshot.AppendScaledTexture (PngTexture (), Gsk.ScalingFilter.Nearest, new Graphene.Rect (0, 70, 48, 32));
 			snapshot.Pop ();
 			Gsk.RenderNode node = snapshot.FreeToNode ();
 			Assert.Equal (Gsk.RenderNodeType.ContainerNode, node.NodeType);
@@ -182,6 +191,7 @@ namespace Tests {
 			picture.Resource = "/org/gtk/libgtk/icons/16x16/actions/bookmark-new.png";
 			Assert.Equal (16, picture.Paintable.IntrinsicHeight);
 			window.Destroy ();
+			File.Delete (png);
 		}
 
 		/// <summary>A C# paintable that GTK draws as a symbolic icon, in the colors it is given.</summary>
@@ -222,7 +232,8 @@ namespace Tests {
 		public void PaintablesDrawIconsCSharpClassesAndWidgets ()
 		{
 			Gui.Init ();
-			var icon = new IconPaintable (GLib.FileAdapter.NewForPath (WritePng ()), 32, 2);
+			string png = WritePng ();
+			var icon = new IconPaintable (GLib.FileAdapter.NewForPath (png), 32, 2);
 			Assert.Equal (32, icon.IntrinsicWidth);
 			var snapshot = new Gtk.Snapshot ();
 			// The 24x16 image keeps its aspect ratio, centred in the square.
@@ -255,6 +266,7 @@ namespace Tests {
 			Assert.Equal (picture.Width, widget_paintable.IntrinsicWidth);
 			Assert.Equal (picture.Height, widget_paintable.IntrinsicHeight);
 			window.Destroy ();
+			File.Delete (png);
 		}
 	}
 }

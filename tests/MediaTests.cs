@@ -119,6 +119,7 @@ namespace Tests {
 			Assert.Null (from_file.File);
 			controls_window.Destroy ();
 			window.Destroy ();
+			File.Delete (path);
 		}
 	}
 }
