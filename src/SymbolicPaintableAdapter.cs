@@ -74,17 +74,17 @@ namespace Gtk {
 		}
 		#endregion
 		/// <summary>
-		/// Runs when the type is attached: reads the native vtable, overwrites the two slots with
-		/// managed callbacks, then writes it back.
+		/// Runs when the type is attached: writes the managed callbacks into the slots of the
+		/// native vtable.
 		/// </summary>
 		static void Initialize(IntPtr ptr, IntPtr data)
 		{
 			IntPtr ifaceptr = new IntPtr (ptr.ToInt64 () + class_offset);
-			GtkSymbolicPaintableInterface native_iface = (GtkSymbolicPaintableInterface) Marshal.PtrToStructure (ifaceptr, typeof (GtkSymbolicPaintableInterface));
-			
-			native_iface.SnapshotSymbolic = iface.SnapshotSymbolic;
-			native_iface.SnapshotWithWeight = iface.SnapshotWithWeight;
-			Marshal.StructureToPtr (native_iface, ifaceptr, false);
+			// The snapshot_with_weight slot exists from GTK 4.22 on: the vtable of an older GTK
+			// ends before it, so only the slots that the native interface struct holds are set.
+			Marshal.WriteIntPtr (ifaceptr, Marshal.GetFunctionPointerForDelegate (iface.SnapshotSymbolic));
+			if (Widget.TypeSized (_gtype, true).Size >= class_offset + 2 * IntPtr.Size)
+				Marshal.WriteIntPtr (ifaceptr, IntPtr.Size, Marshal.GetFunctionPointerForDelegate (iface.SnapshotWithWeight));
 		}
 
 		/// <summary>
