@@ -1,6 +1,6 @@
 /* Stand-in for the GTK functions newer than 4.8, written from the library's callers
  * (the C# files in src/), used only with a GTK older than those functions.
- * Widgets: GtkFontDialogButton, GtkGraphicsOffload, GtkPopoverBin, and GtkVideo's graphics-offload. */
+ * Widgets: GtkFontDialog and GtkFontDialogButton, GtkGraphicsOffload, GtkPopoverBin, and GtkVideo's graphics-offload. */
 #include "newer.h"
 
 #define PFLAGS (G_PARAM_READWRITE | G_PARAM_STATIC_STRINGS | G_PARAM_EXPLICIT_NOTIFY)
@@ -26,6 +26,22 @@ set_child (GtkWidget *self, GtkWidget **slot, GtkWidget *child, GParamSpec *pspe
   if (pspec)
     notify (self, pspec);
   return TRUE;
+}
+
+/* ---- GtkFontDialog: the object the button holds (a click uses GTK 4.8's font chooser). ---- */
+
+typedef struct { GObject parent; } GtkFontDialog;
+typedef GObjectClass GtkFontDialogClass;
+
+G_DEFINE_TYPE (GtkFontDialog, gtk_font_dialog, G_TYPE_OBJECT)
+
+static void gtk_font_dialog_init (GtkFontDialog *self) { }
+static void gtk_font_dialog_class_init (GtkFontDialogClass *klass) { }
+
+GtkFontDialog *
+gtk_font_dialog_new (void)
+{
+  return g_object_new (gtk_font_dialog_get_type (), NULL);
 }
 
 /* ---- GtkFontDialogButton: a GtkButton child labelled with the font; a click opens
@@ -207,7 +223,7 @@ void
 gtk_font_dialog_button_set_dialog (GtkFontDialogButton *self, GObject *dialog)
 {
   g_return_if_fail (IS_FONT_BUTTON (self));
-  g_return_if_fail (dialog == NULL || G_IS_OBJECT (dialog));
+  g_return_if_fail (dialog == NULL || G_TYPE_CHECK_INSTANCE_TYPE (dialog, gtk_font_dialog_get_type ()));
   if (g_set_object (&self->dialog, dialog))
     notify (self, fb_props[FB_PROP_DIALOG]);
 }
@@ -290,7 +306,7 @@ gtk_font_dialog_button_class_init (GtkFontDialogButtonClass *klass)
   oc->finalize = fb_finalize;
   oc->set_property = fb_set_property;
   oc->get_property = fb_get_property;
-  fb_props[FB_PROP_DIALOG] = g_param_spec_object ("dialog", NULL, NULL, G_TYPE_OBJECT, PFLAGS);
+  fb_props[FB_PROP_DIALOG] = g_param_spec_object ("dialog", NULL, NULL, gtk_font_dialog_get_type (), PFLAGS);
   fb_props[FB_PROP_FONT_DESC] = g_param_spec_boxed ("font-desc", NULL, NULL, PANGO_TYPE_FONT_DESCRIPTION, PFLAGS);
   fb_props[FB_PROP_FONT_FEATURES] = g_param_spec_string ("font-features", NULL, NULL, NULL, PFLAGS);
   fb_props[FB_PROP_LANGUAGE] = g_param_spec_boxed ("language", NULL, NULL, PANGO_TYPE_LANGUAGE, PFLAGS);
