@@ -27,6 +27,60 @@ namespace Gtk {
 			}
 		}
 
+		[GLib.Property ("layout-manager")]
+		public Gtk.LayoutManager LayoutManager {
+			get {
+				return GLib.Object.GetObject (gtk_widget_get_layout_manager (Handle)) as Gtk.LayoutManager;
+			}
+			set {
+				// The widget takes over the reference it is given.
+				gtk_widget_set_layout_manager (Handle, value == null ? IntPtr.Zero : value.OwnedHandle);
+			}
+		}
+
+		public void SetParent (Gtk.Widget parent)
+		{
+			gtk_widget_set_parent (Handle, parent == null ? IntPtr.Zero : parent.Handle);
+		}
+
+		public void Unparent ()
+		{
+			gtk_widget_unparent (Handle);
+		}
+
+		public Gtk.Widget FirstChild {
+			get {
+				return GLib.Object.GetObject (gtk_widget_get_first_child (Handle)) as Gtk.Widget;
+			}
+		}
+
+		public Gtk.Widget NextSibling {
+			get {
+				return GLib.Object.GetObject (gtk_widget_get_next_sibling (Handle)) as Gtk.Widget;
+			}
+		}
+
+		public void SetSizeRequest (int width, int height)
+		{
+			gtk_widget_set_size_request (Handle, width, height);
+		}
+
+		/// <summary>The widget's bounds in the coordinate space of target; false when they have none there.</summary>
+		public bool ComputeBounds (Gtk.Widget target, out Graphene.Rect out_bounds)
+		{
+			out_bounds = new Graphene.Rect (0, 0, 0, 0);
+			return gtk_widget_compute_bounds (Handle, target == null ? IntPtr.Zero : target.Handle, out_bounds.Handle);
+		}
+
+		/// <summary>Activates the named action of the widget or its ancestors; false when there is none.</summary>
+		public bool ActivateAction (string name, GLib.Variant args)
+		{
+			IntPtr native_name = GLib.Marshaller.StringToPtrGStrdup (name);
+			bool ret = gtk_widget_activate_action_variant (Handle, native_name, args == null ? IntPtr.Zero : args.Handle);
+			GLib.Marshaller.Free (native_name);
+			return ret;
+		}
+
 		public static new GLib.GType GType {
 			get {
 				return new GLib.GType (gtk_widget_get_type ());
@@ -78,6 +132,33 @@ namespace Gtk {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate int d_gtk_widget_get_height(IntPtr raw);
 		static d_gtk_widget_get_height gtk_widget_get_height = FuncLoader.LoadFunction<d_gtk_widget_get_height>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_height"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_layout_manager(IntPtr raw);
+		static d_gtk_widget_get_layout_manager gtk_widget_get_layout_manager = FuncLoader.LoadFunction<d_gtk_widget_get_layout_manager>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_layout_manager"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_set_layout_manager(IntPtr raw, IntPtr layout_manager);
+		static d_gtk_widget_set_layout_manager gtk_widget_set_layout_manager = FuncLoader.LoadFunction<d_gtk_widget_set_layout_manager>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_set_layout_manager"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_set_parent(IntPtr raw, IntPtr parent);
+		static d_gtk_widget_set_parent gtk_widget_set_parent = FuncLoader.LoadFunction<d_gtk_widget_set_parent>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_set_parent"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_unparent(IntPtr raw);
+		static d_gtk_widget_unparent gtk_widget_unparent = FuncLoader.LoadFunction<d_gtk_widget_unparent>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_unparent"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_first_child(IntPtr raw);
+		static d_gtk_widget_get_first_child gtk_widget_get_first_child = FuncLoader.LoadFunction<d_gtk_widget_get_first_child>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_first_child"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_next_sibling(IntPtr raw);
+		static d_gtk_widget_get_next_sibling gtk_widget_get_next_sibling = FuncLoader.LoadFunction<d_gtk_widget_get_next_sibling>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_next_sibling"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_set_size_request(IntPtr raw, int width, int height);
+		static d_gtk_widget_set_size_request gtk_widget_set_size_request = FuncLoader.LoadFunction<d_gtk_widget_set_size_request>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_set_size_request"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate bool d_gtk_widget_compute_bounds(IntPtr raw, IntPtr target, IntPtr out_bounds);
+		static d_gtk_widget_compute_bounds gtk_widget_compute_bounds = FuncLoader.LoadFunction<d_gtk_widget_compute_bounds>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_compute_bounds"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate bool d_gtk_widget_activate_action_variant(IntPtr raw, IntPtr name, IntPtr args);
+		static d_gtk_widget_activate_action_variant gtk_widget_activate_action_variant = FuncLoader.LoadFunction<d_gtk_widget_activate_action_variant>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_activate_action_variant"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate IntPtr d_gtk_widget_get_type();
 		static d_gtk_widget_get_type gtk_widget_get_type = FuncLoader.LoadFunction<d_gtk_widget_get_type>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_type"));

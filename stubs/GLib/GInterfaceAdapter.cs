@@ -21,6 +21,8 @@ namespace GLib {
 			this.handle = Native.g_variant_ref_sink (handle);
 		}
 
+		public Variant (uint val) : this (Native.g_variant_new_uint32 (val)) {}
+
 		~Variant ()
 		{
 			IntPtr raw = handle;

@@ -17,6 +17,7 @@ namespace GLib {
 		[DllImport (GLibLib)] internal static extern void g_error_free (IntPtr error);
 		[DllImport (GLibLib)] internal static extern IntPtr g_variant_ref_sink (IntPtr value);
 		[DllImport (GLibLib)] internal static extern void g_variant_unref (IntPtr value);
+		[DllImport (GLibLib)] internal static extern IntPtr g_variant_new_uint32 (uint value);
 
 		[DllImport (GioLib)] internal static extern IntPtr g_file_new_for_path (IntPtr path);
 		[DllImport (GioLib)] internal static extern IntPtr g_file_get_type ();
