@@ -65,6 +65,15 @@ namespace Gtk {
 			gtk_widget_set_size_request (Handle, width, height);
 		}
 
+		/// <summary>
+		/// Gives the widget its size and its place in its parent: a layout manager's allocate
+		/// calls it for each child. The widget takes a reference on the transform.
+		/// </summary>
+		public void Allocate (int width, int height, int baseline, Gsk.Transform transform)
+		{
+			gtk_widget_allocate (Handle, width, height, baseline, transform == null ? IntPtr.Zero : transform.OwnedCopy);
+		}
+
 		/// <summary>The widget's bounds in the coordinate space of target; false when they have none there.</summary>
 		public bool ComputeBounds (Gtk.Widget target, out Graphene.Rect out_bounds)
 		{
@@ -153,6 +162,9 @@ namespace Gtk {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_widget_set_size_request(IntPtr raw, int width, int height);
 		static d_gtk_widget_set_size_request gtk_widget_set_size_request = FuncLoader.LoadFunction<d_gtk_widget_set_size_request>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_set_size_request"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_allocate(IntPtr raw, int width, int height, int baseline, IntPtr transform);
+		static d_gtk_widget_allocate gtk_widget_allocate = FuncLoader.LoadFunction<d_gtk_widget_allocate>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_allocate"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate bool d_gtk_widget_compute_bounds(IntPtr raw, IntPtr target, IntPtr out_bounds);
 		static d_gtk_widget_compute_bounds gtk_widget_compute_bounds = FuncLoader.LoadFunction<d_gtk_widget_compute_bounds>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_compute_bounds"));
