@@ -1,14 +1,35 @@
 namespace Example {
 	using System;
+	using System.Text;
 	using Gtk;
 
 	/// <summary>
 	/// Builds a list from its arguments (or a few fruit names), filters it by a search text and
-	/// sorts it through GTK's list models, and prints what comes out.
+	/// sorts it through GTK's list models, prints what comes out, and shows it in a grid view
+	/// until the window is closed.
 	/// </summary>
 	static class Program {
+		// Each item of the grid is a label bound to its StringObject's text.
+		const string ItemXml = @"<?xml version='1.0' encoding='UTF-8'?>
+<interface>
+  <template class='GtkListItem'>
+    <property name='child'>
+      <object class='GtkLabel'>
+        <property name='margin-top'>12</property>
+        <property name='margin-bottom'>12</property>
+        <binding name='label'>
+          <lookup name='string' type='GtkStringObject'>
+            <lookup name='item'>GtkListItem</lookup>
+          </lookup>
+        </binding>
+      </object>
+    </property>
+  </template>
+</interface>";
+
 		static void Main (string[] args)
 		{
+			Global.Init ();
 			string[] words = args.Length > 0 ? args : new[] { "pear", "Apple", "banana", "apricot", "cherry", "grape" };
 			var list = new StringList (words);
 			var property = new PropertyExpression (StringObject.GType, null, "string");
@@ -17,6 +38,16 @@ namespace Example {
 			GLib.IListModel model = sorted;
 			for (uint i = 0; i < model.NItems; i++)
 				Console.WriteLine (((StringObject) model.GetObject (i)).String);
+
+			var factory = new BuilderListItemFactory (new BuilderCScope (), new GLib.Bytes (Encoding.UTF8.GetBytes (ItemXml)));
+			var grid = new GridView (new SingleSelection (sorted), factory) { MaxColumns = 3, SingleClickActivate = true };
+			grid.Activate += (o, e) => Console.WriteLine ("Activated " + ((StringObject) model.GetObject (e.Position)).String);
+			var window = new Window { Title = "Fruit", Child = grid };
+			window.SetDefaultSize (360, 160);
+			var loop = new GLib.MainLoop ();
+			window.CloseRequest += (o, e) => loop.Quit ();
+			window.Present ();
+			loop.Run ();
 		}
 	}
 }
