@@ -27,9 +27,19 @@ namespace Tests {
 		}
 	}
 
-	/// <summary>Asks for a fixed size and puts its children on a diagonal.</summary>
+	/// <summary>Asks for a fixed size and puts its children on a diagonal; notes what GTK asks of it.</summary>
 	class DiagonalLayout : LayoutManager {
 		public readonly List<string> Calls = new List<string> ();
+
+		protected override SizeRequestMode OnGetRequestMode (Widget widget)
+		{
+			return SizeRequestMode.WidthForHeight;
+		}
+
+		protected override void OnRoot ()
+		{
+			Calls.Add ("root");
+		}
 
 		protected override void OnMeasure (Widget widget, Orientation orientation, int for_size, out int minimum, out int natural, out int minimum_baseline, out int natural_baseline)
 		{
@@ -147,6 +157,8 @@ namespace Tests {
 			var b = parent.Add (new Box ());
 			var window = Gui.Show (parent);
 			Assert.Same (layout, parent.LayoutManager);
+			Assert.Equal (SizeRequestMode.WidthForHeight, layout.RequestMode);
+			Assert.Equal ("root", layout.Calls [0]);
 			Assert.Contains ("measure", layout.Calls);
 			Assert.Contains ("allocate 250x120", layout.Calls);
 			Assert.Equal ("10,5 25x15", Bounds (a, parent));
