@@ -180,5 +180,21 @@ namespace Tests {
 			Assert.Equal (SizeRequestMode.ConstantSize, layout.RequestMode);
 			window.Destroy ();
 		}
+
+		[Fact]
+		public void StackPageReadsAndSetsTitleAndName ()
+		{
+			Gui.Init ();
+			var stack = new Stack ();
+			var child = new Box ();
+			var page = stack.AddTitled (child, "first", "First");
+			Assert.Same (page, stack.GetPage (child));
+			Assert.Same (child, page.Child);
+			Assert.Equal (("first", "First"), (page.Name, page.Title));
+			page.Name = "renamed";
+			page.Title = "Renamed";
+			Assert.Same (child, stack.GetChildByName ("renamed"));
+			Assert.Equal (("renamed", "Renamed"), (stack.GetPage (child).Name, stack.GetPage (child).Title));
+		}
 	}
 }
