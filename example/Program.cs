@@ -45,6 +45,20 @@ namespace Example {
 			grid.Activate += (o, e) => Console.WriteLine ("Activated " + ((StringObject) model.GetObject (e.Position)).String);
 			var box = new Box (Orientation.Vertical, 6);
 			box.Append (grid);
+
+			// A search field that filters the grid as the user types; Return runs a shortcut
+			// action written in C#.
+			var search = new TextWidget { PlaceholderText = "Filter the fruit", Text = filter.Search };
+			search.Changed += (o, e) => filter.Search = search.Text;
+			var report = new CallbackAction ((widget, arguments) => { Console.WriteLine ("Searching for " + ((TextWidget) widget).Text); return true; });
+			search.Activate += (o, e) => report.Activate (ShortcutActionFlags.Exclusive, search, null);
+			box.Append (search);
+			box.Append (new PasswordEntry { PlaceholderText = "Password", ShowPeekIcon = true });
+			var label = new EditableLabel ("Click twice to rename");
+			var clicks = new GestureClick ();
+			clicks.Pressed += (o, e) => Console.WriteLine ($"Pressed {e.NPress} times at {e.X:0},{e.Y:0}");
+			label.AddController (clicks);
+			box.Append (label);
 			box.Append (new Picture (Drawing.Paint (words)) { ContentFit = ContentFit.Contain, AlternativeText = "The fruit names drawn in C#" });
 			var stream = new Drawing.ClockStream ();
 			box.Append (new MediaControls (stream));

@@ -38,14 +38,17 @@ namespace Tests {
 			text.Changed += (o, args) => changed++;
 			text.Activate += (o, args) => activated++;
 			text.Backspace += (o, args) => backspaces++;
+			var moves = new List<(MovementStep, int, bool)> ();
+			text.MoveEntryCursor += (o, args) => moves.Add ((args.Step, args.Count, args.Extend));
 			text.GrabFocus ();
 			Gui.Xdotool ("type abcdefghij");
-			Gui.Xdotool ("key BackSpace Return");
+			Gui.Xdotool ("key BackSpace Return shift+Left");
 			Assert.Equal ("abcdefg", text.Text);
 			Assert.Equal ("a", inserted [0]);
 			Assert.Equal ((7, 8), deleted [0]);
 			Assert.Equal (1, backspaces);
 			Assert.Equal (1, activated);
+			Assert.Equal (new[] { (MovementStep.VisualPositions, -1, true) }, moves);
 			Assert.True (changed >= 9);
 			Assert.Equal ("name", text.PlaceholderText);
 
