@@ -61,7 +61,7 @@ namespace Tests {
 	}
 
 	public class ListLayoutTests {
-		const string ItemXml = @"<?xml version='1.0' encoding='UTF-8'?>
+		internal const string ItemXml = @"<?xml version='1.0' encoding='UTF-8'?>
 <interface>
   <template class='GtkListItem'>
     <property name='child'>
@@ -76,7 +76,7 @@ namespace Tests {
   </template>
 </interface>";
 
-		static List<string> ItemLabels (Widget view)
+		internal static List<string> ItemLabels (Widget view)
 		{
 			var ret = new List<string> ();
 			for (Widget item = view.FirstChild; item != null; item = item.NextSibling)

@@ -93,12 +93,14 @@ gtk_grid_view_set_tab_behavior (GtkGridView *self, GtkListTabBehavior tab_behavi
   set_held (self, "gtk-tab-behavior", tab_behavior);
 }
 
-/* scroll (a GtkScrollInfo, which 4.8 lacks) is not read. In 4.8 the list's scroll-to-item
- * action also moves the list's focus tracker to the item, so grabbing focus lands there. */
+/* scroll (a GtkScrollInfo, which 4.8 lacks) is not read. Focusing a 4.8 list focuses its first
+ * item, and 4.8 tells no item widget's position: the item focused is the one just selected, so
+ * focus alone (without select) focuses the list. */
 void
 gtk_grid_view_scroll_to (GtkGridView *self, guint pos, GtkListScrollFlags flags, gpointer scroll)
 {
   GtkSelectionModel *model;
+  GtkWidget *child, *target = GTK_WIDGET (self);
   g_return_if_fail (GTK_IS_GRID_VIEW (self));
   model = gtk_grid_view_get_model (self);
   if (model == NULL)
@@ -107,8 +109,13 @@ gtk_grid_view_scroll_to (GtkGridView *self, guint pos, GtkListScrollFlags flags,
   gtk_widget_activate_action (GTK_WIDGET (self), "list.scroll-to-item", "u", pos);
   if (flags & GTK_LIST_SCROLL_SELECT)
     gtk_selection_model_select_item (model, pos, TRUE);
-  if (flags & GTK_LIST_SCROLL_FOCUS)
-    gtk_widget_grab_focus (GTK_WIDGET (self));
+  if (!(flags & GTK_LIST_SCROLL_FOCUS))
+    return;
+  if (flags & GTK_LIST_SCROLL_SELECT)
+    for (child = gtk_widget_get_first_child (GTK_WIDGET (self)); child; child = gtk_widget_get_next_sibling (child))
+      if (gtk_widget_get_state_flags (child) & GTK_STATE_FLAG_SELECTED)
+        target = child;
+  gtk_widget_grab_focus (target);
 }
 
 gboolean
