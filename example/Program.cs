@@ -6,8 +6,8 @@ namespace Example {
 	/// <summary>
 	/// Builds a list from its arguments (or a few fruit names), filters it by a search text and
 	/// sorts it through GTK's list models and prints what comes out; then shows a window with that
-	/// list in a grid view, a picture drawn in C# and the controls of a media stream, until the
-	/// window closes.
+	/// list in a grid view, a font button, a picture drawn in C# and the controls of a media stream,
+	/// until the window closes.
 	/// </summary>
 	static class Program {
 		// Each item of the grid is a label bound to its StringObject's text.
@@ -59,6 +59,8 @@ namespace Example {
 			clicks.Pressed += (o, e) => Console.WriteLine ($"Pressed {e.NPress} times at {e.X:0},{e.Y:0}");
 			label.AddController (clicks);
 			box.Append (label);
+			// A button showing a font in that font; a click opens a font chooser.
+			box.Append (new FontDialogButton (new FontDialog ()) { FontDesc = Pango.FontDescription.FromString ("DejaVu Serif Italic 12"), UseFont = true, UseSize = true });
 			box.Append (new Picture (Drawing.Paint (words)) { ContentFit = ContentFit.Contain, AlternativeText = "The fruit names drawn in C#" });
 			var stream = new Drawing.ClockStream ();
 			box.Append (new MediaControls (stream));

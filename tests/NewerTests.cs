@@ -141,8 +141,8 @@ namespace Tests {
 			// The button's press shows a moment before the chooser opens.
 			Gui.RunUntil (() => Newest ().NativeType.Name == "GtkFontChooserDialog");
 			Window chooser = Newest ();
-			// GTK 4.8's chooser fills its font list after it shows, then selects a font.
-			Gui.RunUntil (() => !string.IsNullOrEmpty ((string) chooser.GetProperty ("font")));
+			// The chooser opens on the button's font, once it has filled its list.
+			Gui.RunUntil (() => (string) chooser.GetProperty ("font") == "DejaVu Serif Bold 14");
 			chooser.SetProperty ("font", new GLib.Value ("DejaVu Sans Mono 20"));
 			Gui.Emit (FindButton (chooser, "_Select"), "clicked");
 			Gui.RunUntil (() => button.FontDesc.ToString () == "DejaVu Sans Mono 20");

@@ -161,6 +161,19 @@ fb_response (GtkDialog *chooser, int response, GtkFontDialogButton *self)
   g_object_unref (self);
 }
 
+/* GTK 4.8's chooser fills its font list after it shows, then selects the list's first font:
+ * the button's font is selected again once the list is there. */
+static void
+fb_chooser_filled (GtkFontChooser *chooser, GParamSpec *pspec, PangoFontDescription *desc)
+{
+  char *font = gtk_font_chooser_get_font (chooser);
+  if (font == NULL)
+    return;
+  g_free (font);
+  g_signal_handlers_disconnect_by_func (chooser, fb_chooser_filled, desc);
+  gtk_font_chooser_set_font_desc (chooser, desc);
+}
+
 static void
 fb_clicked (GtkButton *button, GtkFontDialogButton *self)
 {
@@ -176,7 +189,11 @@ fb_clicked (GtkButton *button, GtkFontDialogButton *self)
   gtk_window_set_modal (GTK_WINDOW (chooser), TRUE);
   gtk_font_chooser_set_level (GTK_FONT_CHOOSER (chooser), levels[self->level]);
   if (self->font_desc)
-    gtk_font_chooser_set_font_desc (GTK_FONT_CHOOSER (chooser), self->font_desc);
+    {
+      gtk_font_chooser_set_font_desc (GTK_FONT_CHOOSER (chooser), self->font_desc);
+      g_signal_connect_data (chooser, "notify::font", G_CALLBACK (fb_chooser_filled),
+                             pango_font_description_copy (self->font_desc), (GClosureNotify) pango_font_description_free, 0);
+    }
   if (self->language)
     gtk_font_chooser_set_language (GTK_FONT_CHOOSER (chooser), pango_language_to_string (self->language));
   g_signal_connect (chooser, "response", G_CALLBACK (fb_response), g_object_ref (self));
