@@ -225,8 +225,10 @@ namespace Gtk {
 		}
 
 		public GLib.Bytes Serialize() {
-			// Ownership of the returned native bytes passes to the GLib.Bytes wrapper.
-			GLib.Bytes result = new GLib.Bytes(gtk_svg_serialize(Handle));
+			// The GLib.Bytes wrapper takes a reference of its own, so the one handed over is dropped.
+			IntPtr raw_ret = gtk_svg_serialize(Handle);
+			GLib.Bytes result = new GLib.Bytes(raw_ret);
+			g_bytes_unref(raw_ret);
 			return result;
 		}
 
@@ -499,6 +501,7 @@ namespace Gtk {
 		static d_gtk_svg_play gtk_svg_play = FuncLoader.LoadFunction<d_gtk_svg_play>(FuncLoader.GetProcAddress(GLibrary.Load(Gtk.Library.Gtk), "gtk_svg_play"));
 		static d_gtk_svg_serialize gtk_svg_serialize = FuncLoader.LoadFunction<d_gtk_svg_serialize>(FuncLoader.GetProcAddress(GLibrary.Load(Gtk.Library.Gtk), "gtk_svg_serialize"));
 		static d_gtk_svg_set_frame_clock gtk_svg_set_frame_clock = FuncLoader.LoadFunction<d_gtk_svg_set_frame_clock>(FuncLoader.GetProcAddress(GLibrary.Load(Gtk.Library.Gtk), "gtk_svg_set_frame_clock"));
+		static d_g_bytes_unref g_bytes_unref = FuncLoader.LoadFunction<d_g_bytes_unref>(FuncLoader.GetProcAddress(GLibrary.Load(Gtk.Library.GLib), "g_bytes_unref"));
 		static d_gtk_svg_write_to_file gtk_svg_write_to_file = FuncLoader.LoadFunction<d_gtk_svg_write_to_file>(FuncLoader.GetProcAddress(GLibrary.Load(Gtk.Library.Gtk), "gtk_svg_write_to_file"));
 		static d_gtk_svg_get_type gtk_svg_get_type = FuncLoader.LoadFunction<d_gtk_svg_get_type>(FuncLoader.GetProcAddress(GLibrary.Load(Gtk.Library.Gtk), "gtk_svg_get_type"));
 		static d_gdk_paintable_compute_concrete_size gdk_paintable_compute_concrete_size = FuncLoader.LoadFunction<d_gdk_paintable_compute_concrete_size>(FuncLoader.GetProcAddress(GLibrary.Load(Gdk.Library.Gdk), "gdk_paintable_compute_concrete_size"));
@@ -561,6 +564,9 @@ namespace Gtk {
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_svg_set_frame_clock(IntPtr raw, IntPtr clock);
+
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_g_bytes_unref(IntPtr bytes);
 
 		/// <summary>
 		/// A plain bool return is marshalled as a 4-byte value by default, which matches gboolean.

@@ -1,5 +1,6 @@
 namespace Tests {
 	using System;
+	using System.Collections.Generic;
 	using System.Linq;
 	using System.Runtime.InteropServices;
 	using Gtk;
@@ -65,6 +66,73 @@ namespace Tests {
 			win.Present ();
 			Gtk.Test.WidgetWaitForDraw (win);
 			Assert.True (win.Width > 0);
+			win.Destroy ();
+		}
+
+		/// <summary>A C# text widget whose text holds links: GTK's hypertext interface on a widget subclass.</summary>
+		class LinkedText : TextWidget, IAccessibleHypertextImplementor {
+		}
+
+		/// <summary>A C# widget with a value in a range: GTK's range interface on a widget subclass.</summary>
+		class Level : Widget, IAccessibleRangeImplementor {
+		}
+
+		[Fact]
+		public void WidgetsAnswerTheNewerAccessibleCalls ()
+		{
+			var box = new Box (Orientation.Vertical, 0);
+			var first = new PasswordEntry ();
+			var second = new LinkedText ();
+			box.Append (first);
+			box.Append (second);
+			Window win = Gui.Show (box);
+			Assert.Same (win, box.AccessibleParent);
+			Assert.Same (first, box.FirstAccessibleChild);
+			Assert.Same (second, first.NextAccessibleSibling);
+			Assert.Null (second.NextAccessibleSibling);
+			Assert.Null (second.FirstAccessibleChild);
+			// Bounds are relative to the parent widget.
+			Assert.True (first.GetBounds (out int x, out int y, out int width, out int height));
+			Assert.Equal (new[] { 0, 0, box.Width }, new[] { x, y, width });
+			Assert.True (second.GetBounds (out x, out y, out width, out int second_height));
+			Assert.Equal (new[] { 0, height, box.Width, second.Height }, new[] { x, y, width, second_height });
+			Assert.NotNull (box.AtContext);
+
+			first.GrabFocus ();
+			Gui.RunUntil (() => first.DelegateGetAccessiblePlatformState (AccessiblePlatformState.Focused));
+			Assert.True (second.GetPlatformState (AccessiblePlatformState.Focusable));
+			Assert.False (second.GetPlatformState (AccessiblePlatformState.Focused));
+			Assert.False (box.GetPlatformState (AccessiblePlatformState.Focusable));
+			second.Announce ("Saved", AccessibleAnnouncementPriority.Medium);
+
+			var list = new AccessibleList (new IAccessible[] { second, first });
+			var listed = new List<IntPtr> ();
+			using (GLib.List objects = list.Objects)
+				for (IntPtr l = objects.Handle; l != IntPtr.Zero; l = Marshal.ReadIntPtr (l, IntPtr.Size))
+					listed.Add (Marshal.ReadIntPtr (l));
+			Assert.Equal (new[] { second.Handle, first.Handle }, listed);
+
+			// A link is an accessible of its own whose parent is the hypertext it was made for.
+			var text = new AccessibleHypertextAdapter (second);
+			var link = new AccessibleHyperlink (text, 0, "https://www.gtk.org", new AccessibleTextRange { Start = 0, Length = 4 });
+			var next = new AccessibleHyperlink (text, 1, "https://docs.gtk.org", new AccessibleTextRange { Start = 5, Length = 4 });
+			Assert.Equal (AccessibleRole.Link, link.AccessibleRole);
+			Assert.Same (second, link.AccessibleParent);
+			Assert.NotNull (link.AtContext);
+			link.SetPlatformState (AccessiblePlatformState.Focusable, true);
+			Assert.True (link.GetPlatformState (AccessiblePlatformState.Focusable));
+			Assert.False (link.GetPlatformState (AccessiblePlatformState.Focused));
+			link.SetPlatformState (AccessiblePlatformState.Focusable, false);
+			Assert.False (link.GetPlatformState (AccessiblePlatformState.Focusable));
+			Assert.Null (link.NextAccessibleSibling);
+			link.UpdateNextAccessibleSibling (next);
+			Assert.Same (next, link.NextAccessibleSibling);
+			// A parent once set stays.
+			link.SetAccessibleParent (box, null);
+			Assert.Same (second, link.AccessibleParent);
+
+			var level = new Level ();
+			Assert.Same (level, new AccessibleRangeAdapter (level.Handle).Implementor);
 			win.Destroy ();
 		}
 	}

@@ -244,12 +244,17 @@ namespace Tests {
 			snapshot = new Gtk.Snapshot ();
 			icon.SnapshotSymbolic (snapshot, 16, 16, Red, 1);
 			Assert.Equal (16, snapshot.ToNode ().Bounds.Width);
+			snapshot = new Gtk.Snapshot ();
+			icon.SnapshotWithWeight (snapshot, 16, 16, Red, 1, 700);
+			Assert.Equal (16, snapshot.ToNode ().Bounds.Width);
 
 			var dot = new Dot ();
 			var symbolic = new SymbolicPaintableAdapter (dot);
 			snapshot = new Gtk.Snapshot ();
 			symbolic.SnapshotSymbolic (snapshot, 20, 10, Blue, 1);
 			Assert.Equal (Blue.Blue, dot.Drawn.Blue);
+			symbolic.SnapshotWithWeight (new Gtk.Snapshot (), 20, 10, Red, 1, 400);
+			Assert.Equal (Red.Red, dot.Drawn.Red);
 			Gsk.RenderNode node = snapshot.ToNode ();
 			Assert.Equal (Gsk.RenderNodeType.ColorNode, node.NodeType);
 			AssertBounds (node.Bounds, 0, 0, 20, 10);

@@ -5,7 +5,7 @@
 #include "newer.h"
 
 /* GTK 4.8's accessible interface: two slots after the type header. Its platform states are
- * numbered 0, 1, 2 (focusable, focused, active) where the newer API has the flags 1, 2, 4. */
+ * numbered 0, 1, 2 (focusable, focused, active), as in the newer API. */
 typedef struct {
   GTypeInterface g_iface;
   GtkATContext *(*get_at_context) (GtkAccessible *self);
@@ -57,9 +57,9 @@ gtk_accessible_get_platform_state (GtkAccessible *self, GtkAccessiblePlatformSta
 {
   Accessible48Interface *iface;
   g_return_val_if_fail (GTK_IS_ACCESSIBLE (self), FALSE);
-  g_return_val_if_fail (state == 1 || state == 2 || state == 4, FALSE);
+  g_return_val_if_fail (state <= GTK_ACCESSIBLE_PLATFORM_STATE_ACTIVE, FALSE);
   iface = ACCESSIBLE_IFACE (self);
-  return iface->get_platform_state ? iface->get_platform_state (self, g_bit_nth_lsf (state, -1)) : FALSE;
+  return iface->get_platform_state ? iface->get_platform_state (self, state) : FALSE;
 }
 
 GtkAccessible *
@@ -152,7 +152,7 @@ void
 gtk_accessible_update_platform_state (GtkAccessible *self, GtkAccessiblePlatformState state)
 {
   g_return_if_fail (GTK_IS_ACCESSIBLE (self));
-  g_return_if_fail ((state & ~7) == 0);
+  g_return_if_fail (state <= GTK_ACCESSIBLE_PLATFORM_STATE_ACTIVE);
 }
 
 /* GTK 4.8 cannot announce: the last message is kept on the accessible. */
@@ -295,7 +295,7 @@ typedef struct {
   guint index;
   char *uri;
   GtkAccessibleTextRange bounds;
-  GtkAccessiblePlatformState state;
+  guint states;           /* bit n set: platform state n is on */
   GtkATContext *context;
 } GtkAccessibleHyperlink;
 typedef GObjectClass GtkAccessibleHyperlinkClass;
@@ -318,7 +318,7 @@ hyperlink_get_at_context (GtkAccessible *accessible)
 static gboolean
 hyperlink_get_platform_state (GtkAccessible *accessible, int state48)
 {
-  return (HYPERLINK (accessible)->state & (1 << state48)) != 0;
+  return (HYPERLINK (accessible)->states & (1 << state48)) != 0;
 }
 
 static void
@@ -389,9 +389,10 @@ void
 gtk_accessible_hyperlink_set_platform_state (GtkAccessibleHyperlink *self, GtkAccessiblePlatformState state, gboolean enabled)
 {
   g_return_if_fail (G_TYPE_CHECK_INSTANCE_TYPE (self, gtk_accessible_hyperlink_get_type ()));
+  g_return_if_fail (state <= GTK_ACCESSIBLE_PLATFORM_STATE_ACTIVE);
   if (enabled)
-    self->state |= state;
+    self->states |= 1 << state;
   else
-    self->state &= ~state;
+    self->states &= ~(1 << state);
   gtk_accessible_update_platform_state (GTK_ACCESSIBLE (self), state);
 }

@@ -23,7 +23,7 @@ G_DEFINE_ENUM_TYPE (GtkGraphicsOffloadEnabled, gtk_graphics_offload_enabled,
   G_DEFINE_ENUM_VALUE (GTK_GRAPHICS_OFFLOAD_ENABLED, "enabled"),
   G_DEFINE_ENUM_VALUE (GTK_GRAPHICS_OFFLOAD_DISABLED, "disabled"))
 
-G_DEFINE_FLAGS_TYPE (GtkAccessiblePlatformState, gtk_accessible_platform_state,
+G_DEFINE_ENUM_TYPE (GtkAccessiblePlatformState, gtk_accessible_platform_state,
   G_DEFINE_ENUM_VALUE (GTK_ACCESSIBLE_PLATFORM_STATE_FOCUSABLE, "focusable"),
   G_DEFINE_ENUM_VALUE (GTK_ACCESSIBLE_PLATFORM_STATE_FOCUSED, "focused"),
   G_DEFINE_ENUM_VALUE (GTK_ACCESSIBLE_PLATFORM_STATE_ACTIVE, "active"))
