@@ -25,8 +25,56 @@ namespace Example {
 				snapshot.AppendLayout (layout, new Gdk.RGBA (1, 1, 1, 1));
 				snapshot.Restore ();
 			}
+			// A C# symbolic icon, drawn by GTK through the native interface in the color given.
+			snapshot.Save ();
+			snapshot.Translate (new Graphene.Point (352, 24));
+			new SymbolicPaintableAdapter (new Dot ()).SnapshotSymbolic (snapshot, 24, 24, gold, 1);
+			snapshot.Restore ();
 			snapshot.Pop ();
 			return snapshot.FreeToPaintable (new Graphene.Size (400, 240));
+		}
+
+		/// <summary>A round dot, a paintable that draws itself in the colors a symbolic icon is given.</summary>
+		public class Dot : GLib.Object, Gdk.IPaintableImplementor, ISymbolicPaintableImplementor {
+			public Dot ()
+			{
+				CreateNativeObject (new string [0], new GLib.Value [0]);
+			}
+
+			public int IntrinsicWidth {
+				get { return 16; }
+			}
+
+			public int IntrinsicHeight {
+				get { return 16; }
+			}
+
+			public void Snapshot (Gdk.Snapshot snapshot, double width, double height)
+			{
+				SnapshotSymbolic (snapshot, width, height, new Gdk.RGBA (0, 0, 0, 1), 1);
+			}
+
+			public void SnapshotSymbolic (Gdk.Snapshot snapshot, double width, double height, Gdk.RGBA colors, ulong n_colors)
+			{
+				var bounds = new Graphene.Rect (0, 0, (float) width, (float) height);
+				var gtk_snapshot = (Gtk.Snapshot) snapshot;
+				gtk_snapshot.PushRoundedClip (new Gsk.RoundedRect (bounds, (float) width / 2));
+				gtk_snapshot.AppendColor (colors, bounds);
+				gtk_snapshot.Pop ();
+			}
+
+			public void SnapshotWithWeight (Gdk.Snapshot snapshot, double width, double height, Gdk.RGBA colors, ulong n_colors, double weight)
+			{
+				SnapshotSymbolic (snapshot, width, height, colors, n_colors);
+			}
+		}
+
+		/// <summary>A builder scope written in C#: GTK's own lookups of the types the grid's items name.</summary>
+		public class Scope : GLib.Object, IBuilderScopeImplementor {
+			public Scope () : base (IntPtr.Zero)
+			{
+				CreateNativeObject (new string [0], new GLib.Value [0]);
+			}
 		}
 
 		/// <summary>

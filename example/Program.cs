@@ -40,7 +40,7 @@ namespace Example {
 			for (uint i = 0; i < model.NItems; i++)
 				Console.WriteLine (((StringObject) model.GetObject (i)).String);
 
-			var factory = new BuilderListItemFactory (new BuilderCScope (), new GLib.Bytes (Encoding.UTF8.GetBytes (ItemXml)));
+			var factory = new BuilderListItemFactory (new BuilderScopeAdapter (new Drawing.Scope ()), new GLib.Bytes (Encoding.UTF8.GetBytes (ItemXml)));
 			var grid = new GridView (new SingleSelection (sorted), factory) { MaxColumns = 3, SingleClickActivate = true };
 			grid.Activate += (o, e) => Console.WriteLine ("Activated " + ((StringObject) model.GetObject (e.Position)).String);
 			var box = new Box (Orientation.Vertical, 6);
