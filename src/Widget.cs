@@ -35,6 +35,60 @@ namespace Gtk {
 			}
 		}
 
+		[GLib.Property ("layout-manager")]
+		public Gtk.LayoutManager LayoutManager {
+			get {
+				return GLib.Object.GetObject (gtk_widget_get_layout_manager (Handle)) as Gtk.LayoutManager;
+			}
+			set {
+				// The widget takes over the reference it is given.
+				gtk_widget_set_layout_manager (Handle, value == null ? IntPtr.Zero : value.OwnedHandle);
+			}
+		}
+
+		public void SetParent (Gtk.Widget parent)
+		{
+			gtk_widget_set_parent (Handle, parent == null ? IntPtr.Zero : parent.Handle);
+		}
+
+		public void Unparent ()
+		{
+			gtk_widget_unparent (Handle);
+		}
+
+		public Gtk.Widget FirstChild {
+			get {
+				return GLib.Object.GetObject (gtk_widget_get_first_child (Handle)) as Gtk.Widget;
+			}
+		}
+
+		public Gtk.Widget NextSibling {
+			get {
+				return GLib.Object.GetObject (gtk_widget_get_next_sibling (Handle)) as Gtk.Widget;
+			}
+		}
+
+		public void SetSizeRequest (int width, int height)
+		{
+			gtk_widget_set_size_request (Handle, width, height);
+		}
+
+		/// <summary>
+		/// Gives the widget its size and its place in its parent: a layout manager's allocate
+		/// calls it for each child. The widget takes a reference on the transform.
+		/// </summary>
+		public void Allocate (int width, int height, int baseline, Gsk.Transform transform)
+		{
+			gtk_widget_allocate (Handle, width, height, baseline, transform == null ? IntPtr.Zero : transform.OwnedCopy);
+		}
+
+		/// <summary>The widget's bounds in the coordinate space of target; false when they have none there.</summary>
+		public bool ComputeBounds (Gtk.Widget target, out Graphene.Rect out_bounds)
+		{
+			out_bounds = new Graphene.Rect (0, 0, 0, 0);
+			return gtk_widget_compute_bounds (Handle, target == null ? IntPtr.Zero : target.Handle, out_bounds.Handle);
+		}
+
 		/// <summary>Attaches controller to the widget, which then owns it.</summary>
 		public void AddController (Gtk.EventController controller)
 		{
@@ -229,6 +283,33 @@ namespace Gtk {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate IntPtr d_gtk_widget_get_style_context(IntPtr raw);
 		static d_gtk_widget_get_style_context gtk_widget_get_style_context = FuncLoader.LoadFunction<d_gtk_widget_get_style_context>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_style_context"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_layout_manager(IntPtr raw);
+		static d_gtk_widget_get_layout_manager gtk_widget_get_layout_manager = FuncLoader.LoadFunction<d_gtk_widget_get_layout_manager>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_layout_manager"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_set_layout_manager(IntPtr raw, IntPtr layout_manager);
+		static d_gtk_widget_set_layout_manager gtk_widget_set_layout_manager = FuncLoader.LoadFunction<d_gtk_widget_set_layout_manager>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_set_layout_manager"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_set_parent(IntPtr raw, IntPtr parent);
+		static d_gtk_widget_set_parent gtk_widget_set_parent = FuncLoader.LoadFunction<d_gtk_widget_set_parent>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_set_parent"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_unparent(IntPtr raw);
+		static d_gtk_widget_unparent gtk_widget_unparent = FuncLoader.LoadFunction<d_gtk_widget_unparent>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_unparent"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_first_child(IntPtr raw);
+		static d_gtk_widget_get_first_child gtk_widget_get_first_child = FuncLoader.LoadFunction<d_gtk_widget_get_first_child>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_first_child"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate IntPtr d_gtk_widget_get_next_sibling(IntPtr raw);
+		static d_gtk_widget_get_next_sibling gtk_widget_get_next_sibling = FuncLoader.LoadFunction<d_gtk_widget_get_next_sibling>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_get_next_sibling"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_set_size_request(IntPtr raw, int width, int height);
+		static d_gtk_widget_set_size_request gtk_widget_set_size_request = FuncLoader.LoadFunction<d_gtk_widget_set_size_request>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_set_size_request"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate void d_gtk_widget_allocate(IntPtr raw, int width, int height, int baseline, IntPtr transform);
+		static d_gtk_widget_allocate gtk_widget_allocate = FuncLoader.LoadFunction<d_gtk_widget_allocate>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_allocate"));
+		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
+		delegate bool d_gtk_widget_compute_bounds(IntPtr raw, IntPtr target, IntPtr out_bounds);
+		static d_gtk_widget_compute_bounds gtk_widget_compute_bounds = FuncLoader.LoadFunction<d_gtk_widget_compute_bounds>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_compute_bounds"));
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void d_gtk_widget_add_controller(IntPtr raw, IntPtr controller);
 		static d_gtk_widget_add_controller gtk_widget_add_controller = FuncLoader.LoadFunction<d_gtk_widget_add_controller>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_widget_add_controller"));
