@@ -80,7 +80,7 @@ namespace Tests {
 		[Fact]
 		public void WidgetsAnswerTheNewerAccessibleCalls ()
 		{
-			var box = new Box (Orientation.Vertical, 0);
+			var box = new Gtk.Box (Orientation.Vertical, 0);
 			var first = new PasswordEntry ();
 			var second = new LinkedText ();
 			box.Append (first);
