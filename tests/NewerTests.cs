@@ -215,6 +215,9 @@ namespace Tests {
 			Widget shown = child.NextSibling;
 			Assert.Equal ("GtkPopoverMenu", shown.NativeType.Name);
 			Gui.RunUntil (() => Visible (shown));
+			// A shown popover holds the pointer and keyboard: it goes down before its window goes.
+			bin.Popdown ();
+			Gui.RunUntil (() => !Visible (shown));
 			window.Destroy ();
 		}
 
