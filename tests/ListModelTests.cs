@@ -31,7 +31,7 @@ namespace Tests {
 			list.Splice (1, 2, new[] { "x" });
 			Assert.Equal (new[] { "b", "x", "e", "f" }, Strings (list));
 			Assert.Equal ("x", list.GetString (1));
-			Assert.Equal (4u, ((GLib.IListModel) list).NItems);
+			Assert.Equal (4u, list.NItems);
 			Assert.Equal (new[] { (4u, 0u, 1u), (5u, 0u, 1u), (0u, 1u, 0u), (1u, 2u, 1u) }, changes);
 			Assert.Same (list.GetObject (0), list.GetObject (0));
 		}

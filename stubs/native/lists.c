@@ -133,6 +133,40 @@ gtk_picture_set_isolate_contents (GtkPicture *self, gboolean isolate_contents)
   gtk_widget_queue_draw (GTK_WIDGET (self));
 }
 
+/* GTK 4.14 gave GtkStringList the "item-type" and "n-items" properties that 4.8's other list
+ * models have already; here they are added to its class when this file is loaded, read from the
+ * list itself. */
+enum { STRING_LIST_PROP_ITEM_TYPE = 1000, STRING_LIST_PROP_N_ITEMS };
+
+static void (*string_list_get_property) (GObject *, guint, GValue *, GParamSpec *);
+
+static void
+string_list_get_newer_property (GObject *object, guint prop_id, GValue *value, GParamSpec *pspec)
+{
+  if (prop_id == STRING_LIST_PROP_ITEM_TYPE)
+    g_value_set_gtype (value, g_list_model_get_item_type (G_LIST_MODEL (object)));
+  else if (prop_id == STRING_LIST_PROP_N_ITEMS)
+    g_value_set_uint (value, g_list_model_get_n_items (G_LIST_MODEL (object)));
+  else if (string_list_get_property)
+    string_list_get_property (object, prop_id, value, pspec);
+  else
+    G_OBJECT_WARN_INVALID_PROPERTY_ID (object, prop_id, pspec);
+}
+
+__attribute__((constructor)) static void
+string_list_properties_init (void)
+{
+  GObjectClass *klass = g_type_class_ref (GTK_TYPE_STRING_LIST);
+  if (g_object_class_find_property (klass, "n-items") != NULL)
+    return;
+  string_list_get_property = klass->get_property;
+  klass->get_property = string_list_get_newer_property;
+  g_object_class_install_property (klass, STRING_LIST_PROP_ITEM_TYPE,
+      g_param_spec_gtype ("item-type", NULL, NULL, G_TYPE_OBJECT, G_PARAM_READABLE | G_PARAM_STATIC_STRINGS));
+  g_object_class_install_property (klass, STRING_LIST_PROP_N_ITEMS,
+      g_param_spec_uint ("n-items", NULL, NULL, 0, G_MAXUINT, 0, G_PARAM_READABLE | G_PARAM_STATIC_STRINGS));
+}
+
 /* ---- Sections ---- */
 
 /* GTK declares "sections-changed" on its section model interface, which 4.8 lacks: the models
