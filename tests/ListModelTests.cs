@@ -37,6 +37,27 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void HandlerFaultsGoToTheExceptionManagerAndRemovedHandlersStop ()
+		{
+			var list = new StringList (new[] { "a" });
+			var raised = new List<(string, bool)> ();
+			GLib.UnhandledExceptionHandler record = args => { raised.Add ((((Exception) args.ExceptionObject).Message, args.IsTerminating)); args.ExitApplication = false; };
+			GLib.ExceptionManager.UnhandledException += record;
+			int calls = 0;
+			GLib.ItemsChangedHandler failing = (o, args) => throw new InvalidOperationException ("handler fault");
+			GLib.ItemsChangedHandler counting = (o, args) => calls++;
+			list.ItemsChanged += failing;
+			list.ItemsChanged += counting;
+			list.Append ("b");
+			list.ItemsChanged -= counting;
+			list.Append ("c");
+			GLib.ExceptionManager.UnhandledException -= record;
+			Assert.Equal (new[] { ("handler fault", false), ("handler fault", false) }, raised);
+			Assert.Equal (1, calls);
+			Assert.Throws<ArgumentException> (() => list.GetProperty ("no-such-property"));
+		}
+
+		[Fact]
 		public void StringFilterFollowsSearchAndMatchMode ()
 		{
 			var list = new StringList (new[] { "Apple", "pineapple", "Banana", "apple" });
