@@ -14,7 +14,7 @@ namespace Tests {
 			return ret;
 		}
 
-		static Expression StringProperty ()
+		internal static Expression StringProperty ()
 		{
 			return new PropertyExpression (StringObject.GType, null, "string");
 		}

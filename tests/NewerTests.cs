@@ -9,11 +9,6 @@ namespace Tests {
 
 	/// <summary>The calls GTK gained after 4.8, run on the native stand-in beside the tests.</summary>
 	public class NewerTests {
-		static Expression StringProperty ()
-		{
-			return new PropertyExpression (StringObject.GType, null, "string");
-		}
-
 		/// <summary>The window shown last, such as one a dialog opened.</summary>
 		static Window Newest ()
 		{
@@ -233,14 +228,14 @@ namespace Tests {
 		public void SortModelSectionsFollowItsSectionSorter ()
 		{
 			var list = new StringList (new[] { "b", "Apple", "c", "apple" });
-			var sorted = new SortListModel (list, new StringSorter (StringProperty ()));
+			var sorted = new SortListModel (list, new StringSorter (ListModelTests.StringProperty ()));
 			var changes = new System.Collections.Generic.List<(uint, uint)> ();
 			sorted.SectionsChanged += (o, args) => changes.Add ((args.Position, args.NItems));
 			sorted.GetSection (1, out uint start, out uint end);
 			Assert.Equal ((0u, 4u), (start, end));
 
 			// Items the section sorter finds equal (here: equal but for case) share a section.
-			var sections = new StringSorter (StringProperty ());
+			var sections = new StringSorter (ListModelTests.StringProperty ());
 			sorted.SectionSorter = sections;
 			Assert.Same (sections, sorted.SectionSorter);
 			Assert.Equal (new[] { (0u, 4u) }, changes);
@@ -260,7 +255,7 @@ namespace Tests {
 			var picture = new Picture ();
 			var video = new Video ();
 			var filtered = new FilterListModel (new StringList (new string [0]), null);
-			var sorter = new StringSorter (StringProperty ());
+			var sorter = new StringSorter (ListModelTests.StringProperty ());
 			Assert.Equal ((true, true, GraphicsOffloadEnabled.Disabled, false, Collation.Unicode), (stylus.StylusOnly, picture.IsolateContents, video.GraphicsOffload, filtered.WatchItems, sorter.Collation));
 			stylus.StylusOnly = false;
 			picture.IsolateContents = false;
