@@ -11,9 +11,8 @@ namespace Gtk {
 
 
 		/// <summary>
-		/// Field order must match the native interface slots exactly, because the struct is copied
-		/// over native memory by position; reordering or inserting a field sends callbacks to the
-		/// wrong slot.
+		/// The managed callbacks in the order of the native interface slots; Initialize writes each
+		/// into its slot.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential)]
 		private struct GtkAccessibleInterface
@@ -204,18 +203,12 @@ namespace Gtk {
 			// pointers the first slot is read at ptr + 16; this offset must match the size of the
 			// header GObject places before the slots.
 			IntPtr iface_ptr = new IntPtr (ptr.ToInt64 () + class_offset);
-			GtkAccessibleInterface native_iface = (GtkAccessibleInterface) Marshal.PtrToStructure (iface_ptr, typeof (GtkAccessibleInterface));
-			native_iface.GetAtContext = iface.GetAtContext;
-			native_iface.GetPlatformState = iface.GetPlatformState;
-			native_iface.GetAccessibleParent = iface.GetAccessibleParent;
-			native_iface.GetFirstAccessibleChild = iface.GetFirstAccessibleChild;
-			native_iface.GetNextAccessibleSibling = iface.GetNextAccessibleSibling;
-			native_iface.GetBounds = iface.GetBounds;
-			native_iface.GetAccessibleId = iface.GetAccessibleId;
-
-			// Writes the patched copy back; the copy alone changes nothing in the native vtable.
-			// Passing false skips freeing old contents, which are plain function pointers.
-			Marshal.StructureToPtr (native_iface, iface_ptr, false);
+			Delegate[] slots = { iface.GetAtContext, iface.GetPlatformState, iface.GetAccessibleParent, iface.GetFirstAccessibleChild, iface.GetNextAccessibleSibling, iface.GetBounds, iface.GetAccessibleId };
+			// GTK 4.8's interface struct holds the first two slots, 4.10 added the next four and
+			// 4.22 the last: only the slots that the native interface struct holds are set.
+			int n = Global.MinorVersion >= 22 ? slots.Length : Global.MinorVersion >= 10 ? 6 : 2;
+			for (int i = 0; i < n; i++)
+				Marshal.WriteIntPtr (iface_ptr, i * IntPtr.Size, Marshal.GetFunctionPointerForDelegate (slots [i]));
 		}
 		
 		/// <summary>

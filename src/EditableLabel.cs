@@ -6,7 +6,7 @@ namespace Gtk {
 	[ExcludeFromCodeCoverage]
 	public class EditableLabel : Gtk.Widget, Gtk.IEditable {
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void TextInsertedNativeDelegate (IntPtr inst, IntPtr text, int length, ref IntPtr position);
+		delegate void TextInsertedNativeDelegate (IntPtr inst, IntPtr text, int length, ref int position);
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
 		delegate void TextDeletedNativeDelegate (IntPtr inst, int start_pos, int end_pos);
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
@@ -40,11 +40,14 @@ namespace Gtk {
 		/// unhandled-exception manager. If the instance is not an EditableLabel, the 'as' cast
 		/// yields null, and the resulting NullReferenceException is reported the same way.
 		/// </summary>
-		static void TextInserted_cb (IntPtr inst, IntPtr text, int length, ref IntPtr position)
+		static void TextInserted_cb (IntPtr inst, IntPtr text, int length, ref int position)
 		{
 			try {
 				EditableLabel label = GLib.Object.GetObject (inst, false) as EditableLabel;
-				label.OnTextInserted (GLib.Marshaller.PtrToStringGFree(text), ref position);
+				// GTK's int position goes to the handler as the IntPtr it takes, and back.
+				IntPtr pos = (IntPtr) position;
+				label.OnTextInserted (GLib.Marshaller.Utf8PtrToString (text), ref pos);
+				position = (int) pos;
 			} catch (Exception e) {
 				GLib.ExceptionManager.RaiseUnhandledException (e, false);
 			}
@@ -391,10 +394,9 @@ namespace Gtk {
 		public EditableLabel(string str) : base (IntPtr.Zero)
 		{
 			// A managed subclass needs its own registered GType, so it is created through
-			// CreateNativeObject with no properties. In that path the str argument is never
-			// applied to the new widget.
+			// CreateNativeObject, with str as its text property.
 			if (GetType () != typeof (EditableLabel)) {
-				CreateNativeObject (new string[0], new GLib.Value[0]);
+				CreateNativeObject (new string[] { "text" }, new GLib.Value[] { new GLib.Value (str) });
 				return;
 			}
 			// The string is duplicated into native memory only for the duration of the constructor

@@ -169,10 +169,11 @@ namespace Gtk {
 				MediaStream __obj = GLib.Object.GetObject (inst, false) as MediaStream;
 				return __obj.OnPlay ();
 			} catch (Exception ex) {
-				// The exception is reported and never unwinds into native code: the stream then
-				// reports that it did not start playing.
-				GLib.ExceptionManager.RaiseUnhandledException (ex, false);
-				return false;
+				GLib.ExceptionManager.RaiseUnhandledException (ex, true);
+				// Rethrows after reporting because the native "play" slot must return a bool, and
+				// no fallback value is made up here; the report is marked fatal, unlike the void
+				// callbacks, which report and then return normally.
+				throw;
 			}
 		}
 

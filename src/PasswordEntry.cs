@@ -443,17 +443,20 @@ namespace Gtk {
 		}
 
 		[UnmanagedFunctionPointerAttribute (CallingConvention.Cdecl)]
-		delegate void TextInsertedNativeDelegate (IntPtr inst, IntPtr text, int length, ref IntPtr position);
+		delegate void TextInsertedNativeDelegate (IntPtr inst, IntPtr text, int length, ref int position);
 
 		/// <summary>
 		/// The native length argument is not passed on. InternalTextInserted recomputes the length
 		/// from the string when chaining.
 		/// </summary>
-		static void TextInserted_cb (IntPtr inst, IntPtr text, int length, ref IntPtr position)
+		static void TextInserted_cb (IntPtr inst, IntPtr text, int length, ref int position)
 		{
 			try {
 				PasswordEntry __obj = GLib.Object.GetObject(inst, false) as PasswordEntry;
-				__obj.OnTextInserted (GLib.Marshaller.PtrToStringGFree(text), ref position);
+				// GTK's int position goes to the handler as the IntPtr it takes, and back.
+				IntPtr pos = (IntPtr) position;
+				__obj.OnTextInserted (GLib.Marshaller.Utf8PtrToString (text), ref pos);
+				position = (int) pos;
 			} catch (Exception e) {
 				GLib.ExceptionManager.RaiseUnhandledException (e, false);
 			}

@@ -83,37 +83,11 @@ namespace Gtk {
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void d_gtk_snapshot_append_conic_gradient (nint raw, nint bounds, nint center, float rotation, nint stops, UIntPtr n_stops);
+		delegate void d_gtk_snapshot_append_conic_gradient (nint raw, nint bounds, nint center, float rotation, Gsk.ColorStop[] stops, UIntPtr n_stops);
 		static d_gtk_snapshot_append_conic_gradient gtk_snapshot_append_conic_gradient = FuncLoader.LoadFunction<d_gtk_snapshot_append_conic_gradient>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_conic_gradient"));
 
-		public void AppendConicGradient (Graphene.Rect bounds, Graphene.Point center, float rotation, Gsk.ColorStop stops, ulong n_stops) {
-			// Only the single ColorStop struct is copied to unmanaged memory, yet n_stops tells
-			// the native side how many stops to read from that address. With n_stops greater than
-			// 1, reads go past the one copied stop.
-			IntPtr native_stops = GLib.Marshaller.StructureToPtrAlloc (stops);
-			// n_stops is widened to the native size type through UIntPtr. On a 32-bit process, a
-			// value above uint.MaxValue throws OverflowException.
-			gtk_snapshot_append_conic_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, rotation, native_stops, new UIntPtr (n_stops));
-			Marshal.FreeHGlobal (native_stops);
-		}
-
-		/// <summary>A conic gradient through all of stops (at least two).</summary>
 		public void AppendConicGradient (Graphene.Rect bounds, Graphene.Point center, float rotation, Gsk.ColorStop[] stops) {
-			IntPtr native_stops = ArrayToPtr (stops);
-			gtk_snapshot_append_conic_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, rotation, native_stops, new UIntPtr ((ulong) stops.Length));
-			Marshal.FreeHGlobal (native_stops);
-		}
-
-		/// <summary>
-		/// The structs of an array copied one after the other into a block of unmanaged memory,
-		/// as the native calls that take a count of them read them; freed with FreeHGlobal.
-		/// </summary>
-		static IntPtr ArrayToPtr<T> (T[] array) where T : struct {
-			int size = Marshal.SizeOf<T> ();
-			IntPtr ret = Marshal.AllocHGlobal (size * Math.Max (array.Length, 1));
-			for (int i = 0; i < array.Length; i++)
-				Marshal.StructureToPtr (array [i], ret + i * size, false);
-			return ret;
+			gtk_snapshot_append_conic_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, rotation, stops, new UIntPtr ((ulong) stops.Length));
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
@@ -155,22 +129,11 @@ namespace Gtk {
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void d_gtk_snapshot_append_linear_gradient (nint raw, nint bounds, nint start_point, nint end_point, nint stops, UIntPtr n_stops);
+		delegate void d_gtk_snapshot_append_linear_gradient (nint raw, nint bounds, nint start_point, nint end_point, Gsk.ColorStop[] stops, UIntPtr n_stops);
 		static d_gtk_snapshot_append_linear_gradient gtk_snapshot_append_linear_gradient = FuncLoader.LoadFunction<d_gtk_snapshot_append_linear_gradient>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_linear_gradient"));
 
-		public void AppendLinearGradient (Graphene.Rect bounds, Graphene.Point start_point, Graphene.Point end_point, Gsk.ColorStop stops, ulong n_stops) {
-			// The same rule applies as for the conic gradient: one stop is copied, but n_stops is
-			// the count the native side reads.
-			IntPtr native_stops = GLib.Marshaller.StructureToPtrAlloc (stops);
-			gtk_snapshot_append_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, native_stops, new UIntPtr (n_stops));
-			Marshal.FreeHGlobal (native_stops);
-		}
-
-		/// <summary>The gradient through all of stops (at least two).</summary>
 		public void AppendLinearGradient (Graphene.Rect bounds, Graphene.Point start_point, Graphene.Point end_point, Gsk.ColorStop[] stops) {
-			IntPtr native_stops = ArrayToPtr (stops);
-			gtk_snapshot_append_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, native_stops, new UIntPtr ((ulong) stops.Length));
-			Marshal.FreeHGlobal (native_stops);
+			gtk_snapshot_append_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, stops, new UIntPtr ((ulong) stops.Length));
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
@@ -205,58 +168,27 @@ namespace Gtk {
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void d_gtk_snapshot_append_radial_gradient (nint raw, nint bounds, nint center, float hradius, float vradius, float start, float end, nint stops, UIntPtr n_stops);
+		delegate void d_gtk_snapshot_append_radial_gradient (nint raw, nint bounds, nint center, float hradius, float vradius, float start, float end, Gsk.ColorStop[] stops, UIntPtr n_stops);
 		static d_gtk_snapshot_append_radial_gradient gtk_snapshot_append_radial_gradient = FuncLoader.LoadFunction<d_gtk_snapshot_append_radial_gradient>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_radial_gradient"));
 
-		public void AppendRadialGradient (Graphene.Rect bounds, Graphene.Point center, float hradius, float vradius, float start, float end, Gsk.ColorStop stops, ulong n_stops) {
-			// One stop is copied here, while the native side reads n_stops stops starting at that
-			// address.
-			IntPtr native_stops = GLib.Marshaller.StructureToPtrAlloc (stops);
-			gtk_snapshot_append_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, native_stops, new UIntPtr (n_stops));
-			Marshal.FreeHGlobal (native_stops);
-		}
-
-		/// <summary>The gradient through all of stops (at least two).</summary>
 		public void AppendRadialGradient (Graphene.Rect bounds, Graphene.Point center, float hradius, float vradius, float start, float end, Gsk.ColorStop[] stops) {
-			IntPtr native_stops = ArrayToPtr (stops);
-			gtk_snapshot_append_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, native_stops, new UIntPtr ((ulong) stops.Length));
-			Marshal.FreeHGlobal (native_stops);
+			gtk_snapshot_append_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, stops, new UIntPtr ((ulong) stops.Length));
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void d_gtk_snapshot_append_repeating_linear_gradient (nint raw, nint bounds, nint start_point, nint end_point, nint stops, UIntPtr n_stops);
+		delegate void d_gtk_snapshot_append_repeating_linear_gradient (nint raw, nint bounds, nint start_point, nint end_point, Gsk.ColorStop[] stops, UIntPtr n_stops);
 		static d_gtk_snapshot_append_repeating_linear_gradient gtk_snapshot_append_repeating_linear_gradient = FuncLoader.LoadFunction<d_gtk_snapshot_append_repeating_linear_gradient>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_repeating_linear_gradient"));
 
-		public void AppendRepeatingLinearGradient (Graphene.Rect bounds, Graphene.Point start_point, Graphene.Point end_point, Gsk.ColorStop stops, ulong n_stops) {
-			// The count and single-copy rule of AppendLinearGradient applies here as well.
-			IntPtr native_stops = GLib.Marshaller.StructureToPtrAlloc (stops);
-			gtk_snapshot_append_repeating_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, native_stops, new UIntPtr (n_stops));
-			Marshal.FreeHGlobal (native_stops);
-		}
-
-		/// <summary>The gradient through all of stops (at least two).</summary>
 		public void AppendRepeatingLinearGradient (Graphene.Rect bounds, Graphene.Point start_point, Graphene.Point end_point, Gsk.ColorStop[] stops) {
-			IntPtr native_stops = ArrayToPtr (stops);
-			gtk_snapshot_append_repeating_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, native_stops, new UIntPtr ((ulong) stops.Length));
-			Marshal.FreeHGlobal (native_stops);
+			gtk_snapshot_append_repeating_linear_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, start_point == null ? IntPtr.Zero : start_point.Handle, end_point == null ? IntPtr.Zero : end_point.Handle, stops, new UIntPtr ((ulong) stops.Length));
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void d_gtk_snapshot_append_repeating_radial_gradient (nint raw, nint bounds, nint center, float hradius, float vradius, float start, float end, nint stops, UIntPtr n_stops);
+		delegate void d_gtk_snapshot_append_repeating_radial_gradient (nint raw, nint bounds, nint center, float hradius, float vradius, float start, float end, Gsk.ColorStop[] stops, UIntPtr n_stops);
 		static d_gtk_snapshot_append_repeating_radial_gradient gtk_snapshot_append_repeating_radial_gradient = FuncLoader.LoadFunction<d_gtk_snapshot_append_repeating_radial_gradient>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_append_repeating_radial_gradient"));
 
-		public void AppendRepeatingRadialGradient (Graphene.Rect bounds, Graphene.Point center, float hradius, float vradius, float start, float end, Gsk.ColorStop stops, ulong n_stops) {
-			// The count and single-copy rule of AppendRadialGradient applies here as well.
-			IntPtr native_stops = GLib.Marshaller.StructureToPtrAlloc (stops);
-			gtk_snapshot_append_repeating_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, native_stops, new UIntPtr (n_stops));
-			Marshal.FreeHGlobal (native_stops);
-		}
-
-		/// <summary>The gradient through all of stops (at least two).</summary>
 		public void AppendRepeatingRadialGradient (Graphene.Rect bounds, Graphene.Point center, float hradius, float vradius, float start, float end, Gsk.ColorStop[] stops) {
-			IntPtr native_stops = ArrayToPtr (stops);
-			gtk_snapshot_append_repeating_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, native_stops, new UIntPtr ((ulong) stops.Length));
-			Marshal.FreeHGlobal (native_stops);
+			gtk_snapshot_append_repeating_radial_gradient (Handle, bounds == null ? IntPtr.Zero : bounds.Handle, center == null ? IntPtr.Zero : center.Handle, hradius, vradius, start, end, stops, new UIntPtr ((ulong) stops.Length));
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
@@ -469,22 +401,11 @@ namespace Gtk {
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void d_gtk_snapshot_push_shadow (nint raw, nint shadow, UIntPtr n_shadows);
+		delegate void d_gtk_snapshot_push_shadow (nint raw, Gsk.Shadow[] shadow, UIntPtr n_shadows);
 		static d_gtk_snapshot_push_shadow gtk_snapshot_push_shadow = FuncLoader.LoadFunction<d_gtk_snapshot_push_shadow>(FuncLoader.GetProcAddress(GLibrary.Load(Library.Gtk), "gtk_snapshot_push_shadow"));
 
-		public void PushShadow (Gsk.Shadow shadow, ulong n_shadows) {
-			// Only one Shadow struct is copied, while n_shadows is the count passed to the native
-			// side.
-			IntPtr native_shadow = GLib.Marshaller.StructureToPtrAlloc (shadow);
-			gtk_snapshot_push_shadow (Handle, native_shadow, new UIntPtr (n_shadows));
-			Marshal.FreeHGlobal (native_shadow);
-		}
-
-		/// <summary>Draws the content pushed until Pop with all of shadows behind it.</summary>
 		public void PushShadow (Gsk.Shadow[] shadows) {
-			IntPtr native_shadows = ArrayToPtr (shadows);
-			gtk_snapshot_push_shadow (Handle, native_shadows, new UIntPtr ((ulong) shadows.Length));
-			Marshal.FreeHGlobal (native_shadows);
+			gtk_snapshot_push_shadow (Handle, shadows, new UIntPtr ((ulong) shadows.Length));
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]

@@ -15,7 +15,7 @@ namespace Gtk {
 				var vals = new System.Collections.Generic.List<GLib.Value> ();
 				var names = new System.Collections.Generic.List<string> ();
 				{
-					names.Add("str1ng");
+					names.Add("string");
 					vals.Add (new GLib.Value (str1ng));
 				}
 				CreateNativeObject (names.ToArray (), vals.ToArray ());

@@ -12,8 +12,8 @@ namespace Gtk {
 	public class SymbolicPaintableAdapter : GLib.GInterfaceAdapter, ISymbolicPaintable {
 
 		/// <summary>
-		/// Field order must match the native interface vtable slots after its header, or the
-		/// callbacks land in the wrong slots.
+		/// The managed callbacks of the native interface vtable's slots, kept alive here;
+		/// Initialize writes each into its slot.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential)]
 		struct GtkSymbolicPaintableInterface {
@@ -83,7 +83,7 @@ namespace Gtk {
 			// The snapshot_with_weight slot exists from GTK 4.22 on: the vtable of an older GTK
 			// ends before it, so only the slots that the native interface struct holds are set.
 			Marshal.WriteIntPtr (ifaceptr, Marshal.GetFunctionPointerForDelegate (iface.SnapshotSymbolic));
-			if (Widget.TypeSized (_gtype, true).Size >= class_offset + 2 * IntPtr.Size)
+			if (Global.MinorVersion >= 22)
 				Marshal.WriteIntPtr (ifaceptr, IntPtr.Size, Marshal.GetFunctionPointerForDelegate (iface.SnapshotWithWeight));
 		}
 

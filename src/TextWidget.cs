@@ -828,14 +828,13 @@ namespace Gtk {
 		delegate void InsertAtCursorNativeDelegate (IntPtr inst, IntPtr str1ng);
 
 		/// <summary>
-		/// PtrToStringGFree converts the native string and releases it in the same step, so str1ng
-		/// must not be used after this line.
+		/// The native string belongs to the code that emitted the signal: it is read, not freed.
 		/// </summary>
 		static void InsertAtCursor_cb (IntPtr inst, IntPtr str1ng)
 		{
 			try {
 				TextWidget __obj = GLib.Object.GetObject (inst, false) as TextWidget;
-				__obj.OnInsertAtCursor (GLib.Marshaller.PtrToStringGFree (str1ng));
+				__obj.OnInsertAtCursor (GLib.Marshaller.Utf8PtrToString (str1ng));
 			} catch (Exception e) {
 				GLib.ExceptionManager.RaiseUnhandledException (e, false);
 			}
@@ -1047,13 +1046,13 @@ namespace Gtk {
 		delegate void PreeditChangedNativeDelegate (IntPtr inst, IntPtr preedit);
 
 		/// <summary>
-		/// The preedit string is converted and released here, as in InsertAtCursor_cb.
+		/// The preedit string is read and not freed, as in InsertAtCursor_cb.
 		/// </summary>
 		static void PreeditChanged_cb (IntPtr inst, IntPtr preedit)
 		{
 			try {
 				TextWidget __obj = GLib.Object.GetObject (inst, false) as TextWidget;
-				__obj.OnPreeditChanged (GLib.Marshaller.PtrToStringGFree (preedit));
+				__obj.OnPreeditChanged (GLib.Marshaller.Utf8PtrToString (preedit));
 			} catch (Exception e) {
 				GLib.ExceptionManager.RaiseUnhandledException (e, false);
 			}
@@ -1550,19 +1549,21 @@ namespace Gtk {
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]
-		delegate void TextInsertedNativeDelegate (IntPtr inst, IntPtr text, int length, ref IntPtr position);
+		delegate void TextInsertedNativeDelegate (IntPtr inst, IntPtr text, int length, ref int position);
 
 		/// <summary>
-		/// text is converted to a managed string and released. The native length argument is not
-		/// forwarded; it is recomputed from the string when chaining.
+		/// text is converted to a managed string; it belongs to the emitter and is not freed. The
+		/// native length argument is not forwarded; it is recomputed from the string when chaining.
 		/// </summary>
-		static void TextInserted_cb (IntPtr inst, IntPtr text, int length, ref IntPtr position)
+		static void TextInserted_cb (IntPtr inst, IntPtr text, int length, ref int position)
 		{
 			try {
 				TextWidget __obj = GLib.Object.GetObject (inst, false) as TextWidget;
-				// position is forwarded by reference. A handler that changes it changes the value
-				// the native caller sees after the signal.
-				__obj.OnTextInserted (GLib.Marshaller.PtrToStringGFree (text), ref position);
+				// position is GTK's int, forwarded by reference. A handler that changes it changes
+				// the value the native caller sees after the signal.
+				IntPtr pos = (IntPtr) position;
+				__obj.OnTextInserted (GLib.Marshaller.Utf8PtrToString (text), ref pos);
+				position = (int) pos;
 			} catch (Exception e) {
 				GLib.ExceptionManager.RaiseUnhandledException (e, false);
 			}

@@ -77,6 +77,52 @@ namespace Tests {
 		class Level : Widget, IAccessibleRangeImplementor {
 		}
 
+		/// <summary>A C# widget that answers GTK's accessible interface itself.</summary>
+		class Answering : Widget, IAccessibleImplementor {
+			public readonly List<string> Asked = new List<string> ();
+			ATContext context;
+
+			ATContext IAccessibleImplementor.AtContext {
+				get {
+					Asked.Add ("context");
+					if (context == null)
+						context = (ATContext) GLib.Object.GetObject (gtk_at_context_create ((int) AccessibleRole.Meter, Handle, gdk_display_get_default ()), true);
+					return context;
+				}
+			}
+			bool IAccessibleImplementor.GetPlatformState (AccessiblePlatformState state)
+			{
+				Asked.Add (state.ToString ());
+				return state == AccessiblePlatformState.Focusable;
+			}
+			IAccessible IAccessibleImplementor.AccessibleParent => null;
+			IAccessible IAccessibleImplementor.FirstAccessibleChild => null;
+			IAccessible IAccessibleImplementor.NextAccessibleSibling => null;
+			bool IAccessibleImplementor.GetBounds (out int x, out int y, out int width, out int height)
+			{
+				x = y = width = height = 0;
+				return false;
+			}
+			string IAccessibleImplementor.AccessibleId => null;
+
+			[DllImport ("libgtk-4.so.1")] static extern IntPtr gtk_at_context_create (int role, IntPtr accessible, IntPtr display);
+			[DllImport ("libgtk-4.so.1")] static extern IntPtr gdk_display_get_default ();
+		}
+
+		[Fact]
+		public void AWidgetAnsweringTheAccessibleCallsInCSharpIsAsked ()
+		{
+			var widget = new Answering ();
+			Window win = Gui.Show (widget);
+			// GTK asks for the context of a widget that it shows.
+			Assert.Contains ("context", widget.Asked);
+			Assert.Same (((IAccessibleImplementor) widget).AtContext, widget.AtContext);
+			Assert.True (widget.GetPlatformState (AccessiblePlatformState.Focusable));
+			Assert.False (widget.GetPlatformState (AccessiblePlatformState.Focused));
+			Assert.Equal (new[] { "Focusable", "Focused" }, widget.Asked.FindAll (a => a != "context"));
+			win.Destroy ();
+		}
+
 		[Fact]
 		public void WidgetsAnswerTheNewerAccessibleCalls ()
 		{

@@ -156,7 +156,6 @@ namespace Tests {
 			Gsk.RenderNode node = snapshot.FreeToNode ();
 			Assert.Equal (Gsk.RenderNodeType.ContainerNode, node.NodeType);
 			Assert.Equal (102, node.Bounds.Y + node.Bounds.Height);
-			Assert.Equal ("M 10 10 L 50 10 L 50 30 Z", path.ToString ());
 		}
 
 		[Fact]

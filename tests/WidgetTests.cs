@@ -120,6 +120,70 @@ namespace Tests {
 			window.Destroy ();
 		}
 
+		class WatchedText : TextWidget {
+			public readonly List<string> Seen = new List<string> ();
+			protected override void OnTextInserted (string text, ref IntPtr position)
+			{
+				Seen.Add (text + " " + position);
+				base.OnTextInserted (text, ref position);
+			}
+			protected override void OnInsertAtCursor (string str1ng)
+			{
+				Seen.Add ("cursor " + str1ng);
+				base.OnInsertAtCursor (str1ng);
+			}
+			protected override void OnPreeditChanged (string preedit)
+			{
+				Seen.Add ("preedit " + preedit);
+				base.OnPreeditChanged (preedit);
+			}
+		}
+
+		class WatchedPassword : PasswordEntry {
+			public readonly List<string> Seen = new List<string> ();
+			protected override void OnTextInserted (string text, ref IntPtr position)
+			{
+				Seen.Add (text + " " + position);
+				base.OnTextInserted (text, ref position);
+			}
+		}
+
+		class Hawthorn : EditableLabel {
+			public readonly List<string> Seen = new List<string> ();
+			public Hawthorn () : base ("Hawthorn") {}
+			protected override void OnTextInserted (string text, ref IntPtr position)
+			{
+				Seen.Add (text + " " + position);
+				base.OnTextInserted (text, ref position);
+			}
+		}
+
+		[Fact]
+		public void SubclassesOverridingTheTextSignalsSeeTheTextAndGoOn ()
+		{
+			Gui.Init ();
+			var text = new WatchedText ();
+			int position = 0;
+			text.InsertText ("plum", ref position);
+			position = 2;
+			text.InsertText ("XY", ref position);
+			Assert.Equal (("plXYum", 4), (text.Text, position));
+			Gui.Emit (text, "insert-at-cursor", "!");
+			Gui.Emit (text, "preedit-changed", "ab");
+			Assert.Equal (new[] { "plum 0", "XY 2", "cursor !", "! 0", "preedit ab" }, text.Seen);
+
+			var password = new WatchedPassword ();
+			position = 0;
+			password.InsertText ("pw", ref position);
+			Assert.Equal (("pw", 2, "pw 0"), (password.Text, position, password.Seen [0]));
+
+			var label = new Hawthorn ();
+			Assert.Equal ("Hawthorn", label.Text);
+			position = 4;
+			label.InsertText ("-", ref position);
+			Assert.Equal (("Hawt-horn", 5, "- 4"), (label.Text, position, label.Seen [0]));
+		}
+
 		[Fact]
 		public void EventControllersSeeRealPointerInput ()
 		{
@@ -137,6 +201,8 @@ namespace Tests {
 			var click = new GestureClick ();
 			click.Pressed += (o, args) => seen.Add ($"pressed {args.NPress}");
 			click.Released += (o, args) => seen.Add ($"released {args.NPress}");
+			// A mouse button the gesture does not take is released unpaired, with no sequence.
+			click.UnpairedRelease += (o, args) => seen.Add ($"unpaired {args.Button} {args.Sequence == null}");
 			text.AddController (motion);
 			text.AddController (scroll);
 			text.AddController (click);
@@ -146,9 +212,10 @@ namespace Tests {
 			Assert.True (motion.ContainsPointer ());
 			Gui.Xdotool ("click 5");
 			Gui.Xdotool ("click 1");
+			Gui.Xdotool ("click 2");
 			Gui.Xdotool ("mousemove 190 190");
 			Assert.False (motion.ContainsPointer ());
-			Assert.Equal (new[] { "enter", "motion 20,30", "scroll 1", "pressed 1", "released 1", "leave" }, seen.FindAll (s => !s.StartsWith ("motion ") || s == "motion 20,30"));
+			Assert.Equal (new[] { "enter", "motion 20,30", "scroll 1", "pressed 1", "released 1", "unpaired 2 True", "leave" }, seen.FindAll (s => !s.StartsWith ("motion ") || s == "motion 20,30"));
 			Assert.Equal (EventControllerScrollFlags.Vertical, scroll.Flags);
 			Assert.Equal (Gdk.ScrollUnit.Wheel, scroll.Unit);
 			window.Destroy ();

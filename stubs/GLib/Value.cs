@@ -186,11 +186,16 @@ namespace GLib {
 			}
 		}
 
-		/// <summary>A boxed or fundamental pointer as its wrapper where one exists, else as it is.</summary>
+		/// <summary>
+		/// A boxed or fundamental pointer as its wrapper where one exists, else as it is; a NULL
+		/// one is null.
+		/// </summary>
 		object Wrap (IntPtr raw)
 		{
 			Type t = GLib.GType.LookupOpaqueType (GType);
-			if (t == null || raw == IntPtr.Zero)
+			if (raw == IntPtr.Zero)
+				return null;
+			if (t == null)
 				return raw;
 			return Opaque.GetOpaque (raw, t, false);
 		}

@@ -21,11 +21,6 @@ namespace Gsk {
 			return raw == IntPtr.Zero ? null : new Path (raw);
 		}
 
-		public override string ToString ()
-		{
-			return GLib.Marshaller.PtrToStringGFree (gsk_path_to_string (Handle));
-		}
-
 		protected override IntPtr Copy (IntPtr raw)
 		{
 			return gsk_path_ref (raw);
@@ -37,7 +32,6 @@ namespace Gsk {
 		}
 
 		[DllImport (Lib)] static extern IntPtr gsk_path_parse (IntPtr str);
-		[DllImport (Lib)] static extern IntPtr gsk_path_to_string (IntPtr self);
 		[DllImport (Lib)] static extern IntPtr gsk_path_ref (IntPtr self);
 		[DllImport (Lib)] static extern void gsk_path_unref (IntPtr self);
 	}

@@ -43,8 +43,6 @@ gsk_path_unref (GskPath *self)
     }
 }
 
-G_DEFINE_BOXED_TYPE (GskPath, gsk_path, gsk_path_ref, gsk_path_unref)
-
 static gboolean
 read_number (const char **p, double *v)
 {
@@ -214,49 +212,10 @@ gsk_path_parse (const char *string)
   return path;
 }
 
-/* The path as SVG path data, absolute M, L, C and Z only. */
-char *
-gsk_path_to_string (GskPath *self)
-{
-  GString *s = g_string_new (NULL);
-  char buf[G_ASCII_DTOSTR_BUF_SIZE];
-  cairo_path_data_t *d;
-  int i, j, prev = -1;
-
-  g_return_val_if_fail (self != NULL, NULL);
-  for (i = 0; i < self->path->num_data; i += d->header.length)
-    {
-      d = &self->path->data[i];
-      /* cairo starts a new subpath after each close; it is not part of the data */
-      if (d->header.type == CAIRO_PATH_MOVE_TO && prev == CAIRO_PATH_CLOSE_PATH)
-        {
-          int next = i + d->header.length;
-          if (next >= self->path->num_data || self->path->data[next].header.type == CAIRO_PATH_MOVE_TO)
-            {
-              prev = d->header.type;
-              continue;
-            }
-        }
-      if (s->len)
-        g_string_append_c (s, ' ');
-      g_string_append_c (s, "MLCZ"[d->header.type]);
-      for (j = 1; j < d->header.length; j++)
-        {
-          g_string_append_printf (s, " %s", g_ascii_formatd (buf, sizeof buf, "%g", d[j].point.x));
-          g_string_append_printf (s, " %s", g_ascii_formatd (buf, sizeof buf, "%g", d[j].point.y));
-        }
-      prev = d->header.type;
-    }
-  return g_string_free (s, FALSE);
-}
-
 /* ---- GskStroke ---- */
 
 typedef struct {
-  float line_width, miter_limit, dash_offset;
-  int line_cap, line_join;    /* GskLineCap and GskLineJoin share cairo's values */
-  float *dash;
-  gsize n_dash;
+  float line_width, miter_limit;
 } GskStroke;
 
 GskStroke *
@@ -273,56 +232,22 @@ gsk_stroke_new (float line_width)
 GskStroke *
 gsk_stroke_copy (const GskStroke *other)
 {
-  GskStroke *self;
   g_return_val_if_fail (other != NULL, NULL);
-  self = g_memdup2 (other, sizeof (GskStroke));
-  self->dash = g_memdup2 (other->dash, other->n_dash * sizeof (float));
-  return self;
+  return g_memdup2 (other, sizeof (GskStroke));
 }
 
 void
 gsk_stroke_free (GskStroke *self)
 {
-  if (self == NULL)
-    return;
-  g_free (self->dash);
   g_free (self);
 }
 
-G_DEFINE_BOXED_TYPE (GskStroke, gsk_stroke, gsk_stroke_copy, gsk_stroke_free)
-
-void gsk_stroke_set_line_width (GskStroke *self, float w) { g_return_if_fail (self && w > 0); self->line_width = w; }
-float gsk_stroke_get_line_width (const GskStroke *self) { g_return_val_if_fail (self, 0); return self->line_width; }
-void gsk_stroke_set_line_cap (GskStroke *self, int cap) { g_return_if_fail (self && cap >= 0 && cap <= 2); self->line_cap = cap; }
-int gsk_stroke_get_line_cap (const GskStroke *self) { g_return_val_if_fail (self, 0); return self->line_cap; }
-void gsk_stroke_set_line_join (GskStroke *self, int join) { g_return_if_fail (self && join >= 0 && join <= 2); self->line_join = join; }
-int gsk_stroke_get_line_join (const GskStroke *self) { g_return_val_if_fail (self, 0); return self->line_join; }
-void gsk_stroke_set_miter_limit (GskStroke *self, float limit) { g_return_if_fail (self && limit >= 0); self->miter_limit = limit; }
-float gsk_stroke_get_miter_limit (const GskStroke *self) { g_return_val_if_fail (self, 0); return self->miter_limit; }
-void gsk_stroke_set_dash_offset (GskStroke *self, float offset) { g_return_if_fail (self); self->dash_offset = offset; }
-
-void
-gsk_stroke_set_dash (GskStroke *self, const float *dash, gsize n_dash)
-{
-  g_return_if_fail (self != NULL);
-  g_return_if_fail (dash != NULL || n_dash == 0);
-  g_free (self->dash);
-  self->dash = g_memdup2 (dash, n_dash * sizeof (float));
-  self->n_dash = n_dash;
-}
-
+/* GSK's default line cap and join are cairo's. */
 static void
 stroke_to_cairo (const GskStroke *stroke, cairo_t *cr)
 {
-  double dash[64];
-  gsize i, n = MIN (stroke->n_dash, G_N_ELEMENTS (dash));
   cairo_set_line_width (cr, stroke->line_width);
-  cairo_set_line_cap (cr, stroke->line_cap);
-  cairo_set_line_join (cr, stroke->line_join);
   cairo_set_miter_limit (cr, stroke->miter_limit);
-  for (i = 0; i < n; i++)
-    dash[i] = stroke->dash[i];
-  cairo_set_dash (cr, dash, n, stroke->dash_offset);
 }
 
 /* The area a fill (stroke NULL) or a stroke of path covers; FALSE when empty. */
@@ -346,85 +271,33 @@ path_bounds (GskPath *path, const GskStroke *stroke, graphene_rect_t *bounds)
 
 /* ---- GskComponentTransfer ---- */
 
-typedef enum { CT_IDENTITY, CT_LEVELS, CT_LINEAR, CT_GAMMA, CT_DISCRETE, CT_TABLE } CtKind;
-
+/* A transfer c -> c * m + b (the identity: m = 1, b = 0). */
 typedef struct {
-  CtKind kind;
-  float a, b, c;   /* levels: a = n; linear: a = m, b = b; gamma: a = amp, b = exp, c = ofs */
-  guint n;
-  float *values;
+  float m, b;
 } GskComponentTransfer;
 
 static GskComponentTransfer *
-ct_new (CtKind kind, float a, float b, float c, guint n, const float *values)
+ct_new (float m, float b)
 {
   GskComponentTransfer *self = g_new0 (GskComponentTransfer, 1);
-  self->kind = kind;
-  self->a = a, self->b = b, self->c = c;
-  self->n = n;
-  self->values = g_memdup2 (values, n * sizeof (float));
+  self->m = m, self->b = b;
   return self;
 }
 
-GskComponentTransfer *gsk_component_transfer_new_identity (void) { return ct_new (CT_IDENTITY, 0, 0, 0, 0, NULL); }
-GskComponentTransfer *gsk_component_transfer_new_levels (float n) { return ct_new (CT_LEVELS, n, 0, 0, 0, NULL); }
-GskComponentTransfer *gsk_component_transfer_new_linear (float m, float b) { return ct_new (CT_LINEAR, m, b, 0, 0, NULL); }
-GskComponentTransfer *gsk_component_transfer_new_gamma (float amp, float exp, float ofs) { return ct_new (CT_GAMMA, amp, exp, ofs, 0, NULL); }
-
-GskComponentTransfer *
-gsk_component_transfer_new_discrete (guint n, float *values)
-{
-  g_return_val_if_fail (n > 0 && values != NULL, NULL);
-  return ct_new (CT_DISCRETE, 0, 0, 0, n, values);
-}
-
-GskComponentTransfer *
-gsk_component_transfer_new_table (guint n, float *values)
-{
-  g_return_val_if_fail (n > 0 && values != NULL, NULL);
-  return ct_new (CT_TABLE, 0, 0, 0, n, values);
-}
+GskComponentTransfer *gsk_component_transfer_new_identity (void) { return ct_new (1, 0); }
+GskComponentTransfer *gsk_component_transfer_new_linear (float m, float b) { return ct_new (m, b); }
 
 GskComponentTransfer *
 gsk_component_transfer_copy (const GskComponentTransfer *other)
 {
   g_return_val_if_fail (other != NULL, NULL);
-  return ct_new (other->kind, other->a, other->b, other->c, other->n, other->values);
+  return ct_new (other->m, other->b);
 }
 
 void
 gsk_component_transfer_free (GskComponentTransfer *self)
 {
-  if (self == NULL)
-    return;
-  g_free (self->values);
   g_free (self);
-}
-
-G_DEFINE_BOXED_TYPE (GskComponentTransfer, gsk_component_transfer, gsk_component_transfer_copy, gsk_component_transfer_free)
-
-/* The transfer function at component value v in [0, 1]. */
-static float
-ct_apply (const GskComponentTransfer *t, float v)
-{
-  guint k;
-  switch (t->kind)
-    {
-    case CT_LEVELS: return t->a > 0 ? (floorf (MIN (v * t->a, t->a - 1)) + 0.5f) / t->a : v;
-    case CT_LINEAR: return t->a * v + t->b;
-    case CT_GAMMA: return t->a * powf (v, t->b) + t->c;
-    case CT_DISCRETE:
-      k = MIN ((guint) (v * t->n), t->n - 1);
-      return t->values[k];
-    case CT_TABLE:
-      if (t->n == 1)
-        return t->values[0];
-      k = MIN ((guint) (v * (t->n - 1)), t->n - 2);
-      return t->values[k] + (v * (t->n - 1) - k) * (t->values[k + 1] - t->values[k]);
-    case CT_IDENTITY:
-    default:
-      return v;
-    }
 }
 
 /* ---- Snapshot calls ---- */
@@ -550,8 +423,8 @@ gtk_snapshot_push_component_transfer (GtkSnapshot *snapshot, const GskComponentT
   g_return_if_fail (red && green && blue && alpha);
   for (int i = 0; i < 4; i++)
     {
-      b[i] = ct_apply (t[i], 0);
-      m[i * 5] = ct_apply (t[i], 1) - b[i];
+      b[i] = t[i]->b;
+      m[i * 5] = t[i]->m;
     }
   graphene_matrix_init_from_float (&matrix, m);
   graphene_vec4_init_from_float (&offset, b);
