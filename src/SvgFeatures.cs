@@ -13,5 +13,6 @@ namespace Gtk {
 		SystemResources = 1 << 1,
 		ExternalResources = 1 << 2,
 		Extensions = 1 << 3,
+		TraditionalSymbolic = 1 << 4,
 	}
 }

@@ -228,13 +228,20 @@ namespace Tests {
 			}
 		}
 
+		/// <summary>An icon paintable made through its properties, as any C# subclass is.</summary>
+		class Icon : IconPaintable {
+			public Icon (GLib.IFile file, int size, int scale) : base (file, size, scale) {}
+		}
+
 		[Fact]
 		public void PaintablesDrawIconsCSharpClassesAndWidgets ()
 		{
 			Gui.Init ();
 			string png = WritePng ();
 			var icon = new IconPaintable (GLib.FileAdapter.NewForPath (png), 32, 2);
-			Assert.Equal (32, icon.IntrinsicWidth);
+			Assert.Equal ((32, 32, 2), (icon.IntrinsicWidth, icon.Size, icon.Scale));
+			var derived = new Icon (GLib.FileAdapter.NewForPath (png), 24, 3);
+			Assert.Equal ((24, 24, 3), (derived.IntrinsicWidth, derived.Size, derived.Scale));
 			var snapshot = new Gtk.Snapshot ();
 			// The 24x16 image keeps its aspect ratio, centred in the square.
 			icon.Snapshot (snapshot, 32, 32);

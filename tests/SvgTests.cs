@@ -32,8 +32,11 @@ namespace Tests {
 			Assert.Equal (1u, svg.State);
 			svg.Weight = 700;
 			Assert.Equal (700, svg.Weight);
-			svg.Features = SvgFeatures.Animations | SvgFeatures.Extensions;
-			Assert.Equal (SvgFeatures.Animations | SvgFeatures.Extensions, svg.Features);
+			// Traditional symbolic recolouring draws the image through a color matrix.
+			svg.Features = SvgFeatures.TraditionalSymbolic;
+			snapshot = new Gtk.Snapshot ();
+			svg.SnapshotSymbolic (snapshot, 40, 30, new Gdk.RGBA (1, 0, 0, 1), 1);
+			Assert.Equal (Gsk.RenderNodeType.ColorMatrixNode, snapshot.FreeToNode ().NodeType);
 			svg.Play ();
 			Assert.True (svg.Playing);
 			svg.Pause ();
@@ -46,7 +49,10 @@ namespace Tests {
 			File.Delete (path);
 			Assert.Throws<GLib.GException> (() => svg.WriteToFile (Path.Combine (path, "missing-folder", "x.svg")));
 
-			Assert.Equal (16, new Svg ("/org/gtk/libgtk/icons/scalable/actions/bookmark-new-symbolic.svg").IntrinsicWidth);
+			const string bookmark = "/org/gtk/libgtk/icons/scalable/actions/bookmark-new-symbolic.svg";
+			Assert.Equal (16, new Svg (bookmark).IntrinsicWidth);
+			svg.Resource = bookmark;
+			Assert.Equal ((16, bookmark), (svg.IntrinsicWidth, svg.Resource));
 		}
 
 		[Fact]

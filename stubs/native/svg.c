@@ -1,6 +1,7 @@
 /* Stand-in for the GTK functions newer than 4.8, written from the library's callers
  * (the C# files in src/), used only with a GTK older than those functions.
- * GtkSvg: a paintable holding an SVG document, drawn through gdk-pixbuf's SVG loader. */
+ * GtkSvg: a paintable holding an SVG document, drawn through gdk-pixbuf's SVG loader; the size and
+ * scale properties of 4.8's icon paintable. */
 #include "newer.h"
 
 G_DEFINE_QUARK (gtk-svg-error-quark, gtk_svg_error)
@@ -10,6 +11,7 @@ G_DEFINE_QUARK (gtk-svg-error-quark, gtk_svg_error)
 typedef struct {
   GObject parent;
   GBytes *bytes;          /* the document; NULL when none is loaded */
+  char *resource;         /* the resource it was loaded from, or NULL */
   double width, height;   /* intrinsic size, 0 when the document gives none */
   char **state_names;     /* never NULL */
   guint state;
@@ -21,12 +23,13 @@ typedef struct {
 } GtkSvg;
 typedef GObjectClass GtkSvgClass;
 
-enum { SVG_PROP_0, SVG_PROP_STATE, SVG_PROP_WEIGHT, SVG_PROP_FEATURES, SVG_PROP_PLAYING, SVG_N };
+enum { SVG_PROP_0, SVG_PROP_STATE, SVG_PROP_WEIGHT, SVG_PROP_FEATURES, SVG_PROP_PLAYING, SVG_PROP_RESOURCE, SVG_N };
 static GParamSpec *svg_props[SVG_N];
 static guint svg_error_signal;
 
 static void svg_paintable_init (GdkPaintableInterface *iface);
 static void svg_symbolic_init (GtkSymbolicPaintableInterface *iface);
+void gtk_svg_load_from_resource (GtkSvg *self, const char *path);
 
 G_DEFINE_TYPE_WITH_CODE (GtkSvg, gtk_svg, G_TYPE_OBJECT,
                          G_IMPLEMENT_INTERFACE (GDK_TYPE_PAINTABLE, svg_paintable_init)
@@ -143,6 +146,7 @@ svg_load (GtkSvg *self, GBytes *bytes)
   GError *error = NULL;
 
   g_clear_pointer (&self->bytes, g_bytes_unref);
+  g_clear_pointer (&self->resource, g_free);
   g_clear_object (&self->texture);
   g_strfreev (self->state_names);
   self->state_names = g_new0 (char *, 1);
@@ -268,6 +272,7 @@ svg_finalize (GObject *o)
 {
   GtkSvg *self = SVG (o);
   g_clear_pointer (&self->bytes, g_bytes_unref);
+  g_free (self->resource);
   g_strfreev (self->state_names);
   G_OBJECT_CLASS (gtk_svg_parent_class)->finalize (o);
 }
@@ -349,6 +354,7 @@ svg_set_property (GObject *o, guint id, const GValue *v, GParamSpec *pspec)
     case SVG_PROP_WEIGHT: gtk_svg_set_weight (self, g_value_get_double (v)); break;
     case SVG_PROP_FEATURES: gtk_svg_set_features (self, g_value_get_flags (v)); break;
     case SVG_PROP_PLAYING: svg_set_playing (self, g_value_get_boolean (v)); break;
+    case SVG_PROP_RESOURCE: gtk_svg_load_from_resource (self, g_value_get_string (v)); break;
     default: G_OBJECT_WARN_INVALID_PROPERTY_ID (o, id, pspec);
     }
 }
@@ -363,6 +369,7 @@ svg_get_property (GObject *o, guint id, GValue *v, GParamSpec *pspec)
     case SVG_PROP_WEIGHT: g_value_set_double (v, self->weight); break;
     case SVG_PROP_FEATURES: g_value_set_flags (v, self->features); break;
     case SVG_PROP_PLAYING: g_value_set_boolean (v, self->playing); break;
+    case SVG_PROP_RESOURCE: g_value_set_string (v, self->resource); break;
     default: G_OBJECT_WARN_INVALID_PROPERTY_ID (o, id, pspec);
     }
 }
@@ -379,6 +386,7 @@ gtk_svg_class_init (GtkSvgClass *klass)
   svg_props[SVG_PROP_WEIGHT] = g_param_spec_double ("weight", NULL, NULL, -1, 1000, -1, f);
   svg_props[SVG_PROP_FEATURES] = g_param_spec_flags ("features", NULL, NULL, gtk_svg_features_get_type (), DEFAULT_FEATURES, f);
   svg_props[SVG_PROP_PLAYING] = g_param_spec_boolean ("playing", NULL, NULL, FALSE, f);
+  svg_props[SVG_PROP_RESOURCE] = g_param_spec_string ("resource", NULL, NULL, NULL, G_PARAM_READWRITE | G_PARAM_STATIC_STRINGS);
   g_object_class_install_properties (klass, SVG_N, svg_props);
   svg_error_signal = g_signal_new ("error", G_TYPE_FROM_CLASS (klass), G_SIGNAL_RUN_LAST, 0, NULL, NULL, NULL,
                                    G_TYPE_NONE, 1, G_TYPE_ERROR);
@@ -412,6 +420,7 @@ gtk_svg_load_from_resource (GtkSvg *self, const char *path)
       return;
     }
   svg_load (self, bytes);
+  self->resource = g_strdup (path);
   g_bytes_unref (bytes);
 }
 
@@ -460,4 +469,63 @@ gtk_symbolic_paintable_snapshot_with_weight (GtkSymbolicPaintable *paintable, Gd
   g_return_if_fail (GTK_IS_SYMBOLIC_PAINTABLE (paintable));
   g_return_if_fail (weight == -1 || (weight >= 1 && weight <= 1000));
   gtk_symbolic_paintable_snapshot_symbolic (paintable, snapshot, width, height, colors, n_colors);
+}
+
+/* ---- GtkIconPaintable ---- */
+
+/* 4.8's icon paintable keeps the size and scale it was made for in its instance, which no call
+ * of 4.8 reads or writes: the start of that instance as 4.8 lays it out. */
+typedef struct {
+  GObject parent;
+  struct { char **icon_names; int size, scale; GtkIconLookupFlags flags; } key;
+  gpointer in_cache;
+  char *icon_name, *filename;
+  GLoadableIcon *loadable;
+  int desired_size, desired_scale;
+} IconPaintableStart;
+
+enum { ICON_PROP_SIZE = 1000, ICON_PROP_SCALE };
+
+static void (*icon_get_property) (GObject *, guint, GValue *, GParamSpec *);
+static void (*icon_set_property) (GObject *, guint, const GValue *, GParamSpec *);
+
+static void
+icon_get_newer_property (GObject *object, guint prop_id, GValue *value, GParamSpec *pspec)
+{
+  IconPaintableStart *icon = (IconPaintableStart *) object;
+  if (prop_id == ICON_PROP_SIZE)
+    g_value_set_int (value, icon->desired_size);
+  else if (prop_id == ICON_PROP_SCALE)
+    g_value_set_int (value, icon->desired_scale);
+  else
+    icon_get_property (object, prop_id, value, pspec);
+}
+
+static void
+icon_set_newer_property (GObject *object, guint prop_id, const GValue *value, GParamSpec *pspec)
+{
+  IconPaintableStart *icon = (IconPaintableStart *) object;
+  if (prop_id == ICON_PROP_SIZE)
+    icon->desired_size = g_value_get_int (value);
+  else if (prop_id == ICON_PROP_SCALE)
+    icon->desired_scale = g_value_get_int (value);
+  else
+    icon_set_property (object, prop_id, value, pspec);
+}
+
+/* GTK's icon paintable has "size" and "scale" properties, set when it is made; on 4.8 (whose
+ * instance layout is the one above) they are added to its class when this file is loaded. */
+__attribute__((constructor)) static void
+icon_paintable_properties_init (void)
+{
+  GObjectClass *klass = g_type_class_ref (GTK_TYPE_ICON_PAINTABLE);
+  GParamFlags f = G_PARAM_READWRITE | G_PARAM_CONSTRUCT_ONLY | G_PARAM_STATIC_STRINGS;
+  if (gtk_get_minor_version () != 8)
+    return;
+  icon_get_property = klass->get_property;
+  icon_set_property = klass->set_property;
+  klass->get_property = icon_get_newer_property;
+  klass->set_property = icon_set_newer_property;
+  g_object_class_install_property (klass, ICON_PROP_SIZE, g_param_spec_int ("size", NULL, NULL, 0, G_MAXINT, 0, f));
+  g_object_class_install_property (klass, ICON_PROP_SCALE, g_param_spec_int ("scale", NULL, NULL, 1, G_MAXINT, 1, f));
 }
