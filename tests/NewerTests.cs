@@ -75,6 +75,14 @@ namespace Tests {
 			var dismissed = Assert.IsType<GLib.GException> (answer);
 			Assert.Equal (("gtk-dialog-error-quark", 2), (dismissed.Domain, dismissed.Code));
 
+			// Return answers with the default button.
+			answer = null;
+			dialog.Choose (parent, null, done);
+			Gui.Pump ();
+			Gui.Xdotool ("mousemove 10 10 key Return");
+			Gui.RunUntil (() => answer != null);
+			Assert.Equal (2, answer);
+
 			dialog.Show (parent);
 			shown = Newest ();
 			Assert.NotNull (FindButton (shown, "_Save"));

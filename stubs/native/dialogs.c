@@ -248,6 +248,9 @@ alert_present (GtkAlertDialog *self, GtkWindow *parent, GTask *task)
         gtk_window_set_default_widget (run->window, button);
     }
   gtk_window_set_child (run->window, box);
+  /* the default button starts with the focus, so Return answers with it */
+  if (gtk_window_get_default_widget (run->window))
+    gtk_widget_grab_focus (gtk_window_get_default_widget (run->window));
   /* Escape closes the window, which answers as the cancel button */
   shortcuts = gtk_shortcut_controller_new ();
   gtk_shortcut_controller_add_shortcut (GTK_SHORTCUT_CONTROLLER (shortcuts),
