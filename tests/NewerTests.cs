@@ -274,7 +274,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void GridViewScrollsToAnItemAndSelectsIt ()
+		public void GridViewScrollsToAnItemFocusesOrSelectsItAndTabsOut ()
 		{
 			Gui.Init ();
 			var list = new StringList (Enumerable.Range (0, 200).Select (i => "item" + i).ToArray ());
@@ -284,14 +284,26 @@ namespace Tests {
 			new GridView (null, factory).ScrollTo (3, ListScrollFlags.Select, null);
 
 			var selection = new SingleSelection (list);
-			var view = new GridView (selection, factory) { TabBehavior = ListTabBehavior.Item };
-			Assert.Equal (ListTabBehavior.Item, view.TabBehavior);
-			var window = Gui.Show (view, 300, 200);
+			var view = new GridView (selection, factory);
+			var after = new TextWidget ();
+			var box = new Gtk.Box (Orientation.Vertical, 0);
+			box.Append (view);
+			box.Append (after);
+			var window = Gui.Show (box, 300, 200);
+			Func<Widget> focus = () => (Widget) window.GetProperty ("focus-widget").Val;
+			Func<string> focused = () => (string) focus ().FirstChild.GetProperty ("label");
 			Gui.RunUntil (() => ListLayoutTests.ItemLabels (view).Contains ("item0"));
 			view.ScrollTo (150, ListScrollFlags.Select | ListScrollFlags.Focus, null);
-			var focus = (Widget) window.GetProperty ("focus-widget").Val;
-			Assert.Equal ("item150", (string) focus.FirstChild.GetProperty ("label"));
-			Assert.Equal (150u, selection.Selected);
+			Assert.Equal (("item150", 150u), (focused (), selection.Selected));
+			view.ScrollTo (30, ListScrollFlags.Focus, null);
+			Assert.Equal (("item30", 150u), (focused (), selection.Selected));
+
+			// Tab moves on to the next item; with the Item behavior, out of the grid.
+			Gui.Xdotool ("mousemove 10 10 key Tab");
+			Assert.Equal ("item31", focused ());
+			view.TabBehavior = ListTabBehavior.Item;
+			Gui.Xdotool ("key Tab");
+			Assert.Same (after, focus ());
 			window.Destroy ();
 		}
 

@@ -85,22 +85,86 @@ gtk_grid_view_get_tab_behavior (GtkGridView *self)
   return get_held (self, "gtk-tab-behavior", GTK_LIST_TAB_ALL);
 }
 
+/* Tab and Shift+Tab in a grid whose tab behavior is not "all": the focus moves within the focused
+ * item, else out of the grid (4.8 moves it on to the neighbouring item). With the grid unable to
+ * take focus, the window moves it past the grid; when nothing else takes it, it comes back to
+ * the item, as the window's focus chain wraps round. */
+static gboolean
+grid_view_tab (GtkEventControllerKey *keys, guint keyval, guint keycode, GdkModifierType state, GtkGridView *self)
+{
+  GtkDirectionType dir = state & GDK_SHIFT_MASK ? GTK_DIR_TAB_BACKWARD : GTK_DIR_TAB_FORWARD;
+  GtkWidget *item = gtk_widget_get_focus_child (GTK_WIDGET (self));
+  GtkWidget *root = GTK_WIDGET (gtk_widget_get_root (GTK_WIDGET (self)));
+  gboolean moved;
+
+  if ((keyval != GDK_KEY_Tab && keyval != GDK_KEY_ISO_Left_Tab) || item == NULL
+      || gtk_grid_view_get_tab_behavior (self) == GTK_LIST_TAB_ALL)
+    return FALSE;
+  if (gtk_widget_child_focus (item, dir))
+    return TRUE;
+  gtk_widget_set_can_focus (GTK_WIDGET (self), FALSE);
+  moved = gtk_widget_child_focus (root, dir);
+  gtk_widget_set_can_focus (GTK_WIDGET (self), TRUE);
+  if (!moved)
+    gtk_widget_child_focus (root, dir);
+  return TRUE;
+}
+
 void
 gtk_grid_view_set_tab_behavior (GtkGridView *self, GtkListTabBehavior tab_behavior)
 {
+  GtkEventController *keys;
   g_return_if_fail (GTK_IS_GRID_VIEW (self));
   g_return_if_fail (tab_behavior <= GTK_LIST_TAB_CELL);
+  if (get_held (self, "gtk-tab-behavior", -1) == -1)
+    {
+      keys = gtk_event_controller_key_new ();
+      gtk_event_controller_set_propagation_phase (keys, GTK_PHASE_CAPTURE);
+      g_signal_connect (keys, "key-pressed", G_CALLBACK (grid_view_tab), self);
+      gtk_widget_add_controller (GTK_WIDGET (self), keys);
+    }
   set_held (self, "gtk-tab-behavior", tab_behavior);
 }
 
-/* scroll (a GtkScrollInfo, which 4.8 lacks) is not read. Focusing a 4.8 list focuses its first
- * item, and 4.8 tells no item widget's position: the item focused is the one just selected, so
- * focus alone (without select) focuses the list. */
+/* Runs with args the action of the list's class binding of keyval with Control, one that moves
+ * the focus without selecting: 4.8 has no other call that focuses the item at a position. */
+static void
+run_list_binding (GtkWidget *list, guint keyval, GVariant *args)
+{
+  GListModel *controllers = gtk_widget_observe_controllers (list);
+  GtkShortcutTrigger *trigger = gtk_keyval_trigger_new (keyval, GDK_CONTROL_MASK);
+  GtkShortcutAction *action = NULL;
+  guint i, j;
+
+  for (i = 0; action == NULL && i < g_list_model_get_n_items (controllers); i++)
+    {
+      GtkEventController *controller = g_list_model_get_item (controllers, i);
+      if (g_strcmp0 (gtk_event_controller_get_name (controller), "gtk-widget-class-shortcuts") == 0)
+        for (j = 0; action == NULL && j < g_list_model_get_n_items (G_LIST_MODEL (controller)); j++)
+          {
+            GtkShortcut *shortcut = g_list_model_get_item (G_LIST_MODEL (controller), j);
+            if (gtk_shortcut_trigger_equal (gtk_shortcut_get_trigger (shortcut), trigger))
+              action = gtk_shortcut_get_action (shortcut);
+            g_object_unref (shortcut);
+          }
+      g_object_unref (controller);
+    }
+  g_variant_ref_sink (args);
+  if (action)
+    gtk_shortcut_action_activate (action, 0, list, args);
+  g_variant_unref (args);
+  g_object_unref (trigger);
+  g_object_unref (controllers);
+}
+
+/* scroll (a GtkScrollInfo, which 4.8 lacks) is not read. The focus goes to the first item
+ * (Control+Home), then pos items on across the rows (Control+Right moved by pos). */
 void
 gtk_grid_view_scroll_to (GtkGridView *self, guint pos, GtkListScrollFlags flags, gpointer scroll)
 {
   GtkSelectionModel *model;
-  GtkWidget *child, *target = GTK_WIDGET (self);
+  GtkOrientation across;
+  int steps = pos;
   g_return_if_fail (GTK_IS_GRID_VIEW (self));
   model = gtk_grid_view_get_model (self);
   if (model == NULL)
@@ -111,11 +175,12 @@ gtk_grid_view_scroll_to (GtkGridView *self, guint pos, GtkListScrollFlags flags,
     gtk_selection_model_select_item (model, pos, TRUE);
   if (!(flags & GTK_LIST_SCROLL_FOCUS))
     return;
-  if (flags & GTK_LIST_SCROLL_SELECT)
-    for (child = gtk_widget_get_first_child (GTK_WIDGET (self)); child; child = gtk_widget_get_next_sibling (child))
-      if (gtk_widget_get_state_flags (child) & GTK_STATE_FLAG_SELECTED)
-        target = child;
-  gtk_widget_grab_focus (target);
+  /* across the rows is the other orientation than the grid's, leftwards in a right-to-left grid */
+  across = 1 - gtk_orientable_get_orientation (GTK_ORIENTABLE (self));
+  if (across == GTK_ORIENTATION_HORIZONTAL && gtk_widget_get_direction (GTK_WIDGET (self)) == GTK_TEXT_DIR_RTL)
+    steps = -steps;
+  run_list_binding (GTK_WIDGET (self), GDK_KEY_Home, g_variant_new ("(bbb)", FALSE, FALSE, FALSE));
+  run_list_binding (GTK_WIDGET (self), GDK_KEY_Right, g_variant_new ("(ubbbi)", across, FALSE, FALSE, FALSE, steps));
 }
 
 gboolean
