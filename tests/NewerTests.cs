@@ -224,27 +224,78 @@ namespace Tests {
 			Assert.Equal (uint.MaxValue, list.Find ("z"));
 		}
 
+		static (uint, uint)[] Sections (ISectionModel model)
+		{
+			var ret = new System.Collections.Generic.List<(uint, uint)> ();
+			for (uint start = 0, end; start < ((GLib.IListModel) model).NItems; start = end) {
+				model.GetSection (start, out start, out end);
+				ret.Add ((start, end));
+			}
+			return ret.ToArray ();
+		}
+
 		[Fact]
 		public void SortModelSectionsFollowItsSectionSorter ()
 		{
-			var list = new StringList (new[] { "b", "Apple", "c", "apple" });
-			var sorted = new SortListModel (list, new StringSorter (ListModelTests.StringProperty ()));
+			var list = new StringList (new[] { "bb", "AB", "ab", "BB", "Ab" });
+			var sorter = new StringSorter (ListModelTests.StringProperty ()) { IgnoreCase = false };
+			var sorted = new SortListModel (list, sorter);
 			var changes = new System.Collections.Generic.List<(uint, uint)> ();
 			sorted.SectionsChanged += (o, args) => changes.Add ((args.Position, args.NItems));
-			sorted.GetSection (1, out uint start, out uint end);
-			Assert.Equal ((0u, 4u), (start, end));
+			Assert.Equal (new[] { (0u, 5u) }, Sections (sorted));
 
-			// Items the section sorter finds equal (here: equal but for case) share a section.
+			// Items the section sorter finds equal (here: equal but for case) come together, in the
+			// sorter's order, and share a section; the model's sorter is still the one set.
 			var sections = new StringSorter (ListModelTests.StringProperty ());
 			sorted.SectionSorter = sections;
+			Assert.Equal (new[] { "AB", "Ab", "ab", "BB", "bb" }, ListModelTests.Strings (sorted));
 			Assert.Same (sections, sorted.SectionSorter);
-			Assert.Equal (new[] { (0u, 4u) }, changes);
-			sorted.GetSection (1, out start, out end);
-			Assert.Equal ((0u, 2u), (start, end));
-			new SingleSelection (sorted).GetSection (2, out start, out end);
-			Assert.Equal ((2u, 3u), (start, end));
-			sorted.GetSection (9, out start, out end);
-			Assert.Equal ((4u, uint.MaxValue), (start, end));
+			Assert.Same (sorter, sorted.Sorter);
+			Assert.Equal (new[] { (0u, 5u) }, changes);
+			Assert.Equal (new[] { (0u, 3u), (3u, 5u) }, Sections (sorted));
+			Assert.Equal (new[] { (0u, 3u), (3u, 5u) }, Sections (new SingleSelection (sorted)));
+			sorted.GetSection (9, out uint start, out uint end);
+			Assert.Equal ((5u, uint.MaxValue), (start, end));
+
+			// A filter model narrows its model's sections to the items that pass; each model of a
+			// flatten model is a section.
+			var filter = new StringFilter (ListModelTests.StringProperty ()) { Search = "b", IgnoreCase = false };
+			Assert.Equal (new[] { (0u, 2u), (2u, 3u) }, Sections (new FilterListModel (sorted, filter)));
+			var groups = new MapListModel (new StringList (new[] { "a b", "c" }), item => new StringList (((StringObject) item).String.Split (' ')));
+			Assert.Equal (new[] { (0u, 2u), (2u, 3u) }, Sections (new FlattenListModel (groups)));
+		}
+
+		[Fact]
+		public void WatchedItemsRefilterAndCollationReorders ()
+		{
+			// Items whose text changes: entry buffers, handed out by a map model.
+			var buffers = new[] { new EntryBuffer ("pear"), new EntryBuffer ("apple"), new EntryBuffer ("fig") };
+			var ids = new StringList (new[] { "0", "1" });
+			var items = new MapListModel (ids, item => buffers [int.Parse (((StringObject) item).String)]);
+			var filter = new StringFilter (new PropertyExpression (EntryBuffer.GType, null, "text")) { Search = "apple" };
+			var filtered = new FilterListModel (items, filter);
+			Func<string[]> shown = () => Enumerable.Range (0, (int) filtered.NItems).Select (i => ((EntryBuffer) filtered.GetObject ((uint) i)).Text).ToArray ();
+			buffers [0].Text = "apple pie";
+			Assert.Equal (new[] { "apple" }, shown ());
+			filtered.WatchItems = true;
+			buffers [1].Text = "banana";
+			Assert.Equal (new[] { "apple pie" }, shown ());
+			ids.Append ("2");
+			buffers [2].Text = "apple tart";
+			Assert.Equal (new[] { "apple pie", "apple tart" }, shown ());
+			filtered.WatchItems = false;
+			buffers [1].Text = "apple";
+			Assert.Equal (new[] { "apple pie", "apple tart" }, shown ());
+
+			var sorter = new StringSorter (ListModelTests.StringProperty ());
+			var sorted = new SortListModel (new StringList (new[] { "file10", "File2", "file9", "file1" }), sorter);
+			sorter.Collation = Collation.Filename;
+			Assert.Equal (new[] { "file1", "File2", "file9", "file10" }, ListModelTests.Strings (sorted));
+			// A change that GTK's own string sorter announces (a new expression) keeps the collation.
+			sorter.Expression = ListModelTests.StringProperty ();
+			Assert.Equal (new[] { "file1", "File2", "file9", "file10" }, ListModelTests.Strings (sorted));
+			sorter.Collation = Collation.None;
+			Assert.Equal (new[] { "file1", "file10", "File2", "file9" }, ListModelTests.Strings (sorted));
 		}
 
 		[Fact]
@@ -254,15 +305,11 @@ namespace Tests {
 			var stylus = new GestureStylus ();
 			var picture = new Picture ();
 			var video = new Video ();
-			var filtered = new FilterListModel (new StringList (new string [0]), null);
-			var sorter = new StringSorter (ListModelTests.StringProperty ());
-			Assert.Equal ((true, true, GraphicsOffloadEnabled.Disabled, false, Collation.Unicode), (stylus.StylusOnly, picture.IsolateContents, video.GraphicsOffload, filtered.WatchItems, sorter.Collation));
+			Assert.Equal ((true, true, GraphicsOffloadEnabled.Disabled), (stylus.StylusOnly, picture.IsolateContents, video.GraphicsOffload));
 			stylus.StylusOnly = false;
 			picture.IsolateContents = false;
 			video.GraphicsOffload = GraphicsOffloadEnabled.Enabled;
-			filtered.WatchItems = true;
-			sorter.Collation = Collation.Filename;
-			Assert.Equal ((false, false, GraphicsOffloadEnabled.Enabled, true, Collation.Filename), (stylus.StylusOnly, picture.IsolateContents, video.GraphicsOffload, filtered.WatchItems, sorter.Collation));
+			Assert.Equal ((false, false, GraphicsOffloadEnabled.Enabled), (stylus.StylusOnly, picture.IsolateContents, video.GraphicsOffload));
 		}
 
 		[Fact]

@@ -35,18 +35,110 @@ gtk_string_list_find (GtkStringList *self, const char *string)
   return G_MAXUINT;
 }
 
+/* While a filter model watches its items, it holds each item of its source model with a "notify"
+ * handler that filters the model again when the item changes; the source's items-changed keeps
+ * the held items in step, and a new source is watched in place of the old one. */
+typedef struct
+{
+  GObject *item;
+  gulong id;
+} WatchedItem;
+
+typedef struct
+{
+  GtkFilterListModel *self;
+  GListModel *model;
+  GArray *items;
+  gulong items_changed_id, model_id;
+} ItemWatch;
+
+static void
+watched_item_notify (GObject *item, GParamSpec *pspec, gpointer self)
+{
+  GtkFilter *filter = gtk_filter_list_model_get_filter (self);
+  if (filter)
+    gtk_filter_changed (filter, GTK_FILTER_CHANGE_DIFFERENT);
+}
+
+/* Drops the held items that the source removed and holds the ones it added. */
+static void
+watched_items_changed (GListModel *model, guint position, guint removed, guint added, ItemWatch *watch)
+{
+  guint i;
+  for (i = 0; i < removed; i++)
+    {
+      WatchedItem *w = &g_array_index (watch->items, WatchedItem, position + i);
+      g_signal_handler_disconnect (w->item, w->id);
+      g_object_unref (w->item);
+    }
+  g_array_remove_range (watch->items, position, removed);
+  for (i = 0; i < added; i++)
+    {
+      WatchedItem w;
+      w.item = g_list_model_get_item (model, position + i);
+      w.id = g_signal_connect (w.item, "notify", G_CALLBACK (watched_item_notify), watch->self);
+      g_array_insert_val (watch->items, position + i, w);
+    }
+}
+
+static void
+unwatch_source (ItemWatch *watch)
+{
+  if (watch->model == NULL)
+    return;
+  watched_items_changed (watch->model, 0, watch->items->len, 0, watch);
+  g_signal_handler_disconnect (watch->model, watch->items_changed_id);
+  g_clear_object (&watch->model);
+}
+
+static void
+watch_source (ItemWatch *watch)
+{
+  unwatch_source (watch);
+  watch->model = gtk_filter_list_model_get_model (watch->self);
+  if (watch->model == NULL)
+    return;
+  g_object_ref (watch->model);
+  watch->items_changed_id = g_signal_connect (watch->model, "items-changed", G_CALLBACK (watched_items_changed), watch);
+  watched_items_changed (watch->model, 0, 0, g_list_model_get_n_items (watch->model), watch);
+}
+
+/* Runs when watching stops or the filter model is finalized (its own handlers are gone then). */
+static void
+item_watch_free (ItemWatch *watch)
+{
+  unwatch_source (watch);
+  g_array_unref (watch->items);
+  g_free (watch);
+}
+
 gboolean
 gtk_filter_list_model_get_watch_items (GtkFilterListModel *self)
 {
   g_return_val_if_fail (GTK_IS_FILTER_LIST_MODEL (self), FALSE);
-  return get_held (self, "gtk-watch-items", FALSE);
+  return g_object_get_data (G_OBJECT (self), "gtk-watch-items") != NULL;
 }
 
 void
 gtk_filter_list_model_set_watch_items (GtkFilterListModel *self, gboolean watch_items)
 {
+  ItemWatch *watch;
   g_return_if_fail (GTK_IS_FILTER_LIST_MODEL (self));
-  set_held (self, "gtk-watch-items", !!watch_items);
+  watch = g_object_get_data (G_OBJECT (self), "gtk-watch-items");
+  if (!watch_items == !watch)
+    return;
+  if (watch)
+    {
+      g_signal_handler_disconnect (self, watch->model_id);
+      g_object_set_data (G_OBJECT (self), "gtk-watch-items", NULL);
+      return;
+    }
+  watch = g_new0 (ItemWatch, 1);
+  watch->self = self;
+  watch->items = g_array_new (FALSE, FALSE, sizeof (WatchedItem));
+  watch->model_id = g_signal_connect_swapped (self, "notify::model", G_CALLBACK (watch_source), watch);
+  g_object_set_data_full (G_OBJECT (self), "gtk-watch-items", watch, (GDestroyNotify) item_watch_free);
+  watch_source (watch);
 }
 
 GtkCollation
@@ -56,12 +148,68 @@ gtk_string_sorter_get_collation (GtkStringSorter *self)
   return get_held (self, "gtk-collation", GTK_COLLATION_UNICODE);
 }
 
+/* 4.8's string sorter orders by Unicode collation keys. With another collation held, its class
+ * compare (wrapped when this file is loaded) orders by the expression's plain UTF-8 bytes or by
+ * file name keys, casefolded when ignoring case, as GTK's later sorter does. (4.8's sort model
+ * sorts by the sorter's private sort keys, which know no collation: the stand-in's sort model
+ * sorts through the compare instead, see below.) */
+static GtkOrdering (*string_sorter_compare) (GtkSorter *, gpointer, gpointer);
+
+static char *
+string_sorter_key (GtkStringSorter *self, GtkCollation collation, gpointer item)
+{
+  GtkExpression *expression = gtk_string_sorter_get_expression (self);
+  GValue value = G_VALUE_INIT;
+  char *s = NULL, *key;
+  if (expression == NULL || !gtk_expression_evaluate (expression, item, &value))
+    return NULL;
+  if (g_value_get_string (&value) == NULL)
+    ;
+  else if (gtk_string_sorter_get_ignore_case (self))
+    s = g_utf8_casefold (g_value_get_string (&value), -1);
+  else
+    s = g_value_dup_string (&value);
+  g_value_unset (&value);
+  if (s == NULL || collation == GTK_COLLATION_NONE)
+    return s;
+  key = g_utf8_collate_key_for_filename (s, -1);
+  g_free (s);
+  return key;
+}
+
+static GtkOrdering
+string_sorter_collated_compare (GtkSorter *sorter, gpointer item1, gpointer item2)
+{
+  GtkCollation collation = gtk_string_sorter_get_collation (GTK_STRING_SORTER (sorter));
+  char *key1, *key2;
+  GtkOrdering result;
+  if (collation == GTK_COLLATION_UNICODE)
+    return string_sorter_compare (sorter, item1, item2);
+  key1 = string_sorter_key (GTK_STRING_SORTER (sorter), collation, item1);
+  key2 = string_sorter_key (GTK_STRING_SORTER (sorter), collation, item2);
+  result = gtk_ordering_from_cmpfunc (g_strcmp0 (key1, key2));
+  g_free (key1);
+  g_free (key2);
+  return result;
+}
+
+__attribute__((constructor)) static void
+string_sorter_collation_init (void)
+{
+  GtkSorterClass *klass = g_type_class_ref (GTK_TYPE_STRING_SORTER);
+  string_sorter_compare = klass->compare;
+  klass->compare = string_sorter_collated_compare;
+}
+
 void
 gtk_string_sorter_set_collation (GtkStringSorter *self, GtkCollation collation)
 {
   g_return_if_fail (GTK_IS_STRING_SORTER (self));
   g_return_if_fail (collation <= GTK_COLLATION_FILENAME);
+  if (collation == gtk_string_sorter_get_collation (self))
+    return;
   set_held (self, "gtk-collation", collation);
+  gtk_sorter_changed (GTK_SORTER (self), GTK_SORTER_CHANGE_DIFFERENT);
 }
 
 gboolean
@@ -195,6 +343,96 @@ gtk_section_model_sections_changed (GListModel *self, guint position, guint n_it
     g_signal_emit (self, id, 0, position, n_items);
 }
 
+/* GTK 4.8's sort model is given a custom sorter that compares through the caller's sorter, after
+ * the section sorter if there is one (in a multi sorter), and announces their changes: so the
+ * compare functions decide the order (4.8's private keys of its string sorter know no collation)
+ * and sections come together. The caller's sorter is held as object data: the model's "sorter"
+ * property (wrapped when this file is loaded) answers with it, and the stand-in's
+ * gtk_sort_list_model_get/set_sorter, found before GTK's by the library, go through that
+ * property. */
+static GParamSpec *sort_model_sorter;
+static void (*sort_model_set_property) (GObject *, guint, const GValue *, GParamSpec *);
+static void (*sort_model_get_property) (GObject *, guint, GValue *, GParamSpec *);
+
+static int
+sorter_compare_items (gconstpointer item1, gconstpointer item2, gpointer sorter)
+{
+  return gtk_sorter_compare (sorter, (gpointer) item1, (gpointer) item2);
+}
+
+static void
+sort_model_set_newer_property (GObject *object, guint prop_id, const GValue *value, GParamSpec *pspec)
+{
+  GtkSorter *sorter = g_value_get_object (value), *section, *by = NULL;
+  GtkMultiSorter *multi;
+  GValue sorted_by = G_VALUE_INIT;
+  if (pspec != sort_model_sorter)
+    {
+      sort_model_set_property (object, prop_id, value, pspec);
+      return;
+    }
+  g_object_set_data_full (object, "gtk-sorter", sorter ? g_object_ref (sorter) : NULL, g_object_unref);
+  section = g_object_get_data (object, "gtk-section-sorter");
+  if (section)
+    {
+      multi = gtk_multi_sorter_new ();
+      gtk_multi_sorter_append (multi, g_object_ref (section));
+      if (sorter)
+        gtk_multi_sorter_append (multi, g_object_ref (sorter));
+      by = GTK_SORTER (multi);
+    }
+  else if (sorter)
+    by = g_object_ref (sorter);
+  g_value_init (&sorted_by, GTK_TYPE_SORTER);
+  if (by)
+    {
+      g_value_take_object (&sorted_by, gtk_custom_sorter_new (sorter_compare_items, by, g_object_unref));
+      g_signal_connect_object (by, "changed", G_CALLBACK (gtk_sorter_changed), g_value_get_object (&sorted_by), G_CONNECT_SWAPPED);
+    }
+  sort_model_set_property (object, prop_id, &sorted_by, pspec);
+  g_value_unset (&sorted_by);
+}
+
+static void
+sort_model_get_newer_property (GObject *object, guint prop_id, GValue *value, GParamSpec *pspec)
+{
+  if (pspec == sort_model_sorter)
+    g_value_set_object (value, g_object_get_data (object, "gtk-sorter"));
+  else
+    sort_model_get_property (object, prop_id, value, pspec);
+}
+
+__attribute__((constructor)) static void
+sort_model_sorter_init (void)
+{
+  GObjectClass *klass = g_type_class_ref (GTK_TYPE_SORT_LIST_MODEL);
+  sort_model_sorter = g_object_class_find_property (klass, "sorter");
+  sort_model_set_property = klass->set_property;
+  sort_model_get_property = klass->get_property;
+  klass->set_property = sort_model_set_newer_property;
+  klass->get_property = sort_model_get_newer_property;
+}
+
+GtkSorter *
+gtk_sort_list_model_get_sorter (GtkSortListModel *self)
+{
+  GtkSorter *sorter;
+  g_return_val_if_fail (GTK_IS_SORT_LIST_MODEL (self), NULL);
+  g_object_get (self, "sorter", &sorter, NULL);
+  /* The model (or its held data) keeps a reference; the caller gets none. */
+  if (sorter)
+    g_object_unref (sorter);
+  return sorter;
+}
+
+void
+gtk_sort_list_model_set_sorter (GtkSortListModel *self, GtkSorter *sorter)
+{
+  g_return_if_fail (GTK_IS_SORT_LIST_MODEL (self));
+  g_return_if_fail (sorter == NULL || GTK_IS_SORTER (sorter));
+  g_object_set (self, "sorter", sorter, NULL);
+}
+
 GtkSorter *
 gtk_sort_list_model_get_section_sorter (GtkSortListModel *self)
 {
@@ -202,15 +440,20 @@ gtk_sort_list_model_get_section_sorter (GtkSortListModel *self)
   return g_object_get_data (G_OBJECT (self), "gtk-section-sorter");
 }
 
+/* Sorts again by the new section sorter, then the caller's sorter. */
 void
 gtk_sort_list_model_set_section_sorter (GtkSortListModel *self, GtkSorter *sorter)
 {
+  GtkSorter *caller;
   guint n;
   g_return_if_fail (GTK_IS_SORT_LIST_MODEL (self));
   g_return_if_fail (sorter == NULL || GTK_IS_SORTER (sorter));
   if (gtk_sort_list_model_get_section_sorter (self) == sorter)
     return;
+  g_object_get (self, "sorter", &caller, NULL);
   g_object_set_data_full (G_OBJECT (self), "gtk-section-sorter", sorter ? g_object_ref (sorter) : NULL, g_object_unref);
+  g_object_set (self, "sorter", caller, NULL);
+  g_clear_object (&caller);
   n = g_list_model_get_n_items (G_LIST_MODEL (self));
   if (n > 0)
     gtk_section_model_sections_changed (G_LIST_MODEL (self), 0, n);
@@ -226,9 +469,56 @@ same_section (GListModel *model, GtkSorter *sorter, guint a, guint b)
   return same;
 }
 
+void gtk_section_model_get_section (GListModel *self, guint position, guint *out_start, guint *out_end);
+
+/* A filter model's items are its source's items that pass, in order: walking both side by side
+ * gives each item's source position. The item's section is its source section, narrowed to the
+ * items that pass. */
+static void
+filter_model_get_section (GListModel *self, guint position, guint *out_start, guint *out_end)
+{
+  GListModel *source = gtk_filter_list_model_get_model (GTK_FILTER_LIST_MODEL (self));
+  guint n = g_list_model_get_n_items (self), n_source = g_list_model_get_n_items (source);
+  guint *at = g_new0 (guint, n), i, j, start, end;
+  for (i = 0, j = 0; i < n_source && j < n; i++)
+    {
+      gpointer a = g_list_model_get_item (source, i), b = g_list_model_get_item (self, j);
+      if (a == b)
+        at[j++] = i;
+      g_object_unref (a);
+      g_object_unref (b);
+    }
+  gtk_section_model_get_section (source, at[position], &start, &end);
+  for (i = position; i > 0 && at[i - 1] >= start; i--)
+    ;
+  for (j = position + 1; j < n && at[j] < end; j++)
+    ;
+  g_free (at);
+  *out_start = i;
+  *out_end = j;
+}
+
+/* Each model of a flatten model is one section. */
+static void
+flatten_model_get_section (GListModel *self, guint position, guint *out_start, guint *out_end)
+{
+  GListModel *models = gtk_flatten_list_model_get_model (GTK_FLATTEN_LIST_MODEL (self));
+  guint i, start = 0, size = 0;
+  for (i = 0; start + size <= position; i++)
+    {
+      GListModel *model = g_list_model_get_item (models, i);
+      start += size;
+      size = g_list_model_get_n_items (model);
+      g_object_unref (model);
+    }
+  *out_start = start;
+  *out_end = start + size;
+}
+
 /* A sort model with a section sorter has sections made of neighbouring items that the section
  * sorter finds equal; the selection and map models keep their model's positions, so they answer
- * with its sections; any other model is one section, [0, n_items). */
+ * with its sections; the filter and flatten models answer as above; any other model is one
+ * section, [0, n_items). */
 void
 gtk_section_model_get_section (GListModel *self, guint position, guint *out_start, guint *out_end)
 {
@@ -243,6 +533,16 @@ gtk_section_model_get_section (GListModel *self, guint position, guint *out_star
     {
       *out_start = n;
       *out_end = G_MAXUINT;
+      return;
+    }
+  if (GTK_IS_FILTER_LIST_MODEL (self))
+    {
+      filter_model_get_section (self, position, out_start, out_end);
+      return;
+    }
+  if (GTK_IS_FLATTEN_LIST_MODEL (self))
+    {
+      flatten_model_get_section (self, position, out_start, out_end);
       return;
     }
   if (GTK_IS_MAP_LIST_MODEL (self) || GTK_IS_NO_SELECTION (self) || GTK_IS_SINGLE_SELECTION (self) || GTK_IS_MULTI_SELECTION (self))
