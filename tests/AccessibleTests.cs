@@ -112,6 +112,22 @@ namespace Tests {
 		[Fact]
 		public void AWidgetAnsweringTheAccessibleCallsInCSharpIsAsked ()
 		{
+			List<string> asked = ShowAnswering ();
+			Assert.Equal (new[] { "Focusable", "Focused" }, asked.FindAll (a => a != "context"));
+			// Once the wrappers of its window and then its own are collected, GTK disposes the
+			// widget, which asks for its context once more: the wrapper answers still.
+			int before = asked.Count;
+			Gui.RunUntil (() => {
+				GC.Collect ();
+				GC.WaitForPendingFinalizers ();
+				return asked.Count > before;
+			});
+			Assert.Equal ("context", asked [before]);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		static List<string> ShowAnswering ()
+		{
 			var widget = new Answering ();
 			Window win = Gui.Show (widget);
 			// GTK asks for the context of a widget that it shows.
@@ -119,8 +135,8 @@ namespace Tests {
 			Assert.Same (((IAccessibleImplementor) widget).AtContext, widget.AtContext);
 			Assert.True (widget.GetPlatformState (AccessiblePlatformState.Focusable));
 			Assert.False (widget.GetPlatformState (AccessiblePlatformState.Focused));
-			Assert.Equal (new[] { "Focusable", "Focused" }, widget.Asked.FindAll (a => a != "context"));
 			win.Destroy ();
+			return widget.Asked;
 		}
 
 		[Fact]

@@ -53,12 +53,12 @@ namespace GLib {
 		~Object ()
 		{
 			// Only a wrapper that nothing native needs any more is collected: its reference is
-			// dropped on the thread that runs the main context.
+			// dropped on the thread that runs the main context, where it stays the instance's
+			// wrapper while the instance is disposed.
 			IntPtr raw = handle;
 			if (raw == IntPtr.Zero)
 				return;
-			ObjectManager.Forget (raw, this);
-			ObjectManager.QueueOnMainContext (() => ObjectManager.ReleaseToggleRef (raw));
+			ObjectManager.QueueOnMainContext (() => ObjectManager.Release (raw, this));
 		}
 
 		public virtual void Dispose ()

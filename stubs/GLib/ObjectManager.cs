@@ -75,6 +75,23 @@ namespace GLib {
 			}
 		}
 
+		/// <summary>
+		/// Drops the reference of a collected wrapper. Unless a new wrapper took its place, it is
+		/// the instance's wrapper again until then, so that the calls native code makes on the
+		/// instance while disposing it (a C# class's virtual methods) reach it.
+		/// </summary>
+		internal static void Release (IntPtr handle, Object obj)
+		{
+			lock (wrappers) {
+				if (wrappers.TryGetValue (handle, out GCHandle gch) && gch.Target == null) {
+					gch.Free ();
+					wrappers [handle] = GCHandle.Alloc (obj, GCHandleType.Normal);
+				}
+			}
+			ReleaseToggleRef (handle);
+			Forget (handle, obj);
+		}
+
 		internal static void ReleaseToggleRef (IntPtr handle)
 		{
 			Native.g_object_remove_toggle_ref (handle, toggle_notify, IntPtr.Zero);
