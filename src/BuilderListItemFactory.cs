@@ -32,8 +32,7 @@ namespace Gtk {
 
 		public BuilderListItemFactory(Gtk.IBuilderScope scope, string resource_path) : base (IntPtr.Zero)
 		{
-			// In the subclass path only the scope is set; the resource path is not passed as a
-			// property here.
+			// In the subclass path the scope and the resource path are passed as properties.
 			if (GetType () != typeof (BuilderListItemFactory)) {
 				var vals = new List<GLib.Value>();
 				var vals_names = new List<string>();
@@ -41,6 +40,8 @@ namespace Gtk {
 					vals_names.Add ("scope");
 					vals.Add (new GLib.Value(scope));
 				}
+				vals_names.Add ("resource");
+				vals.Add (new GLib.Value(resource_path));
 				CreateNativeObject (vals_names.ToArray (), vals.ToArray ());
 				return;
 			}

@@ -253,7 +253,7 @@ namespace Gtk {
 		/// </summary>
 		public GLib.Object GetObject (uint position) 
 		{
-			return GLib.Object.GetObject(g_list_model_get_object(Handle, position));
+			return GLib.Object.GetObject(g_list_model_get_object(Handle, position), true);
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]

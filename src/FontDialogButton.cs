@@ -86,9 +86,8 @@ namespace Gtk {
 		public Pango.Language Language {
 			get  {
 				IntPtr raw_ret = gtk_font_dialog_button_get_language(Handle);
-				// Unlike FontDesc, this wrap passes true, so the managed object takes ownership of
-				// the returned language pointer.
-				Pango.Language ret = raw_ret == IntPtr.Zero ? null : (Pango.Language) GLib.Opaque.GetOpaque (raw_ret, typeof (Pango.Language), true);
+				// The returned language stays the button's, so the wrap takes no ownership.
+				Pango.Language ret = raw_ret == IntPtr.Zero ? null : (Pango.Language) GLib.Opaque.GetOpaque (raw_ret, typeof (Pango.Language), false);
 				return ret;
 			}
 			set  {

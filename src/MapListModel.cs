@@ -184,7 +184,7 @@ namespace Gtk {
 		/// Out of range positions yield a null native pointer, which becomes a null result here.
 		/// </summary>
 		public GLib.Object GetObject(uint position) {
-			return GLib.Object.GetObject(g_list_model_get_object(Handle, position));
+			return GLib.Object.GetObject(g_list_model_get_object(Handle, position), true);
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]

@@ -24,10 +24,13 @@ namespace Gtk {
 
 		public MediaControls (Gtk.MediaStream stream) : base (IntPtr.Zero)
 		{
-			// Subclasses are created through CreateNativeObject with no properties. The stream
-			// argument is ignored on this path, so set MediaStream afterwards.
+			// Subclasses are created through CreateNativeObject, with the stream, when one is
+			// given, as the media-stream property.
 			if (GetType () != typeof (MediaControls)) {
-				CreateNativeObject (new string[0], new GLib.Value[]{});
+				var vals = new System.Collections.Generic.List<GLib.Value>();
+				var names = new System.Collections.Generic.List<string>();
+				if (stream != null) { names.Add("media-stream"); vals.Add (new GLib.Value (stream)); }
+				CreateNativeObject (names.ToArray(), vals.ToArray());
 				return;
 			}
 			// A null stream is allowed and yields controls with no stream attached.

@@ -135,7 +135,7 @@ namespace Gtk {
 		/// Wraps the item at the given position as a managed object.
 		/// </summary>
 		public GLib.Object GetObject(uint position) {
-			GLib.Object ret = GLib.Object.GetObject (g_list_model_get_object(Handle, position));
+			GLib.Object ret = GLib.Object.GetObject (g_list_model_get_object(Handle, position), true);
 			return ret;
 		}
 

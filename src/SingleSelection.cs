@@ -171,7 +171,7 @@ namespace Gtk {
 
 		public GLib.Object GetObject(uint position) {
 			IntPtr raw_ret = g_list_model_get_object(Handle, position);
-			GLib.Object ret = GLib.Object.GetObject(raw_ret);
+			GLib.Object ret = GLib.Object.GetObject(raw_ret, true);
 			return ret;
 		}
 

@@ -60,6 +60,10 @@ namespace Tests {
 	class NoOverrides : LayoutManager {
 	}
 
+	class ResourceFactory : BuilderListItemFactory {
+		public ResourceFactory (IBuilderScope scope, string resource_path) : base (scope, resource_path) {}
+	}
+
 	public class ListLayoutTests {
 		internal const string ItemXml = @"<?xml version='1.0' encoding='UTF-8'?>
 <interface>
@@ -108,6 +112,7 @@ namespace Tests {
 			Assert.True (view.ActivateAction ("list.activate-item", new GLib.Variant (2u)));
 			Assert.Equal (2u, activated);
 			window.Destroy ();
+			Assert.Equal ("/org/gtk/libgtk/ui/gtkvideo.ui", new ResourceFactory (scope, "/org/gtk/libgtk/ui/gtkvideo.ui").Resource);
 		}
 
 		[Fact]

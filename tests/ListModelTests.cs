@@ -2,6 +2,7 @@ namespace Tests {
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
+	using System.Runtime.InteropServices;
 	using Gtk;
 	using Xunit;
 
@@ -254,6 +255,28 @@ namespace Tests {
 			multi.UnselectItem (0);
 			Assert.Equal (new[] { "c" }, Strings (selected));
 			Assert.Same (multi, selected.Model);
+		}
+
+		[Fact]
+		public void GetObjectKeepsNoReferenceOfItsOwn ()
+		{
+			var list = new StringList (new[] { "a" });
+			var multi = new MultiSelection (list);
+			multi.SelectItem (0, true);
+			var every = new EveryFilter ();
+			every.Append (new StringFilter (StringProperty ()));
+			var lists = new MapListModel (list, item => new StringList (new[] { "b" }));
+			var getters = new Func<uint, GLib.Object>[] { list.GetObject, new FilterListModel (list, null).GetObject,
+				new SortListModel (list, null).GetObject, new MapListModel (list, item => item).GetObject,
+				new FlattenListModel (lists).GetObject, new NoSelection (list).GetObject, new SingleSelection (list).GetObject,
+				multi.GetObject, new SelectionFilterModel (multi).GetObject, every.GetObject };
+			foreach (var get in getters) {
+				IntPtr item = get (0).Handle;
+				int refs = Marshal.ReadInt32 (item, IntPtr.Size);
+				get (0);
+				get (0);
+				Assert.Equal (refs, Marshal.ReadInt32 (item, IntPtr.Size));
+			}
 		}
 	}
 }

@@ -6,6 +6,10 @@ namespace Tests {
 	using Xunit;
 
 	public class MediaTests {
+		class Controls : MediaControls {
+			public Controls (MediaStream stream) : base (stream) {}
+		}
+
 		/// <summary>A stream written in C#: GTK calls its overrides, and it reports its state back.</summary>
 		class CountingStream : MediaStream {
 			public int Plays;
@@ -104,6 +108,7 @@ namespace Tests {
 
 			var controls = new MediaControls (stream);
 			Assert.Same (stream, controls.MediaStream);
+			Assert.Same (stream, new Controls (stream).MediaStream);
 			var controls_window = Gui.Show (controls, 300, 50);
 			Assert.True (controls.Height > 0);
 			stream.Pause ();
