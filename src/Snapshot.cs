@@ -351,7 +351,7 @@ namespace Gtk {
 
 		[Obsolete]
 		public void PushGlShader (Gsk.GLShader shader, Graphene.Rect bounds, GLib.Bytes take_args) {
-			gtk_snapshot_push_gl_shader (Handle, shader == null ? IntPtr.Zero : ((shader == null) ? IntPtr.Zero : shader.Handle), bounds == null ? IntPtr.Zero : bounds.Handle, take_args == null ? IntPtr.Zero : take_args.Handle);
+			gtk_snapshot_push_gl_shader (Handle, shader == null ? IntPtr.Zero : ((shader == null) ? IntPtr.Zero : shader.Handle), bounds == null ? IntPtr.Zero : bounds.Handle, take_args == null ? IntPtr.Zero : take_args.OwnedCopy);
 		}
 
 		[UnmanagedFunctionPointer (CallingConvention.Cdecl)]

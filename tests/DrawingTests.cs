@@ -1,6 +1,8 @@
 namespace Tests {
 	using System;
 	using System.IO;
+	using System.Runtime.InteropServices;
+	using System.Text;
 	using Gtk;
 	using Xunit;
 
@@ -24,6 +26,8 @@ namespace Tests {
 			File.Delete (path);
 			return texture;
 		}
+
+		[DllImport ("libgtk-4.so.1")] static extern IntPtr gsk_gl_shader_new_from_bytes (IntPtr source);
 
 		static void AssertBounds (Graphene.Rect bounds, float x, float y, float width, float height)
 		{
@@ -120,6 +124,18 @@ namespace Tests {
 			snapshot = new Gtk.Snapshot ();
 			snapshot.AppendColor (Blue, new Graphene.Rect (0, 0, 3, 4));
 			Assert.Equal (4, snapshot.FreeToPaintable (null).IntrinsicHeight);
+
+			// The node takes a reference of its own to a GL shader's arguments.
+			var args = new GLib.Bytes (new byte [0]);
+			var source = new GLib.Bytes (Encoding.UTF8.GetBytes ("void mainImage(out vec4 c, in vec2 f, in vec2 r, in vec2 u) { c = vec4(1); }"));
+			snapshot = new Gtk.Snapshot ();
+#pragma warning disable 612
+			snapshot.PushGlShader (new Gsk.GLShader (gsk_gl_shader_new_from_bytes (source.Handle)), new Graphene.Rect (0, 0, 4, 4), args);
+#pragma warning restore 612
+			snapshot.Pop ();
+			node = snapshot.ToNode ();
+			Assert.Equal (Gsk.RenderNodeType.GlShaderNode, node.NodeType);
+			Assert.Equal (2, Marshal.ReadInt32 (args.Handle, 2 * IntPtr.Size));
 		}
 
 		[Fact]
